@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+// The game's state is static, as in Unity: one scene at a time, so tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts a player with empty PlayerPrefs, as a new user would.</summary>
+public abstract class PlayerTest
+{
+	protected GamePlayer player;
+
+	static PlayerTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "escape-test-prefs-" + Environment.ProcessId + ".json"));
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "escape-test-data-" + Environment.ProcessId));
+	}
+
+	protected PlayerTest()
+	{
+		PlayerPrefs.DeleteAll();
+	}
+
+	protected List<string> Start(string scene)
+	{
+		player = new GamePlayer(scene);
+		Assert.Empty(Runtime.Errors);
+		return player.Do("show");
+	}
+
+	/// <summary>Runs the commands in turn and gives back all they printed; no script may throw.</summary>
+	protected List<string> Play(params string[] commands)
+	{
+		List<string> printed = commands.SelectMany(c => player.Do(c)).ToList();
+		Assert.Empty(Runtime.Errors);
+		return printed;
+	}
+
+	protected static GameObject Obj(string name)
+	{
+		return Scenes.Find(name);
+	}
+
+	protected static string Text(string name)
+	{
+		return Obj(name).GetComponent<UILabel>().text;
+	}
+}
