@@ -14,9 +14,7 @@ public class PointManager : MonoBehaviour
 
 	public void Change(int val)
 	{
-		// An unset balance counts as 1 here but as 0 in the checks below, so the first change
-		// starts from 1.
-		int point = PlayerPrefs.GetInt("Point",1);
+		int point = PlayerPrefs.GetInt("Point",0);
 		point+=val;
 		PlayerPrefs.SetInt("Point",point);
 	}
