@@ -366,6 +366,7 @@ public class GameManager : MonoBehaviour
 		// Progress is written before ClearObj runs, so the cleared stage is saved even if that
 		// handler leaves the scene.
 		StageSave();
+		StartCoroutine(ServerSend());
 		manager.clear.OnMouseDown();
 	}
 

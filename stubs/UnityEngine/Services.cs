@@ -277,16 +277,20 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { fields.Add(new KeyValuePair<string, string>(fieldName, i.ToString())); }
 	}
 
-	/// <summary>Posts the form at once (simulated time does not wait for the network).</summary>
+	/// <summary>
+	/// Posts the form at once (simulated time does not wait for the network), through the proxy that
+	/// http_proxy names, if any.
+	/// </summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
+			string proxy = Environment.GetEnvironmentVariable("http_proxy");
+			HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) };
 			try
 			{
+				using HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
 				HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form.fields)).GetAwaiter().GetResult();
 				text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
