@@ -38,7 +38,11 @@ namespace Player
 			"Woman_Chara_Body", "Villian_Chara_Body", "Maid_Chara_Body", "Hint_Chara_Body",
 			"Commons_Sc02_Flip_01", "Commons_Sc05_Flip_01", "Event_Base", "Result", "Result_Btn", "Result_Text",
 			"Screen_Set_02", "Screen_Set_03", "Screen_Set_04", "Screen_Set_05", "Screen_Set_06", "Screen_Set_07", "Screen_Set_08",
+			"St20_Up_Glass", "St20_Toy_Dummy2",
 		};
+
+		/// <summary>The objects of a stage that take no tap until a script turns their collider on (a box a code opens).</summary>
+		static readonly string[] stageLocked = { "St16_Box" };
 
 		/// <summary>
 		/// Close-ups a stage's scene holds under UpScreen besides Text_Up, its evidence and one for each
@@ -110,6 +114,7 @@ namespace Player
 			Fill(main, scene);
 			if (scene == "Sys.StageSelect") Hide(new[] { "Btn_Back" }.Concat(Numbered("StageBtn", 25)).Concat(Numbered("StageClear", 25)).Concat(Numbered("Page", 5).Skip(1)));
 			if (typeof(GameManager).IsAssignableFrom(script)) Hide(stageHidden);
+			foreach (GameObject go in stageLocked.Select(Find).Where(go => go != null)) go.GetComponent<BoxCollider>().enabled = false;
 		}
 
 		/// <summary>The objects every GameManager scene holds, found by name by the scripts.</summary>
