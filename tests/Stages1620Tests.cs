@@ -141,6 +141,7 @@ public class Stages1620Tests : PlayerTest
 		Assert.Equal("St20_Toy 6", Say);
 		Assert.True(Obj("St20_Toy_Dummy2").activeSelf && !Obj("St20_Toy_Dummy").activeSelf);
 		Says("Com03_Table", "Com03_Table 0");
+		Says("St20_Toy_02", "St20_Toy 6");
 		Play(Back, "send Item_Frame Push Use_Item2", "send Item_Frame Push Use_Item2");
 		Assert.Equal("st20_item_gear 0", Say);
 		Play("send Item_Frame Push Use_Item1", "tap St20_Up_Gear");
