@@ -69,9 +69,7 @@ public class ManagerSt13 : GameManager {
 	
 	void InputChange(int num){
 		AudioController.Play("st00_tenkey");
-		// Unlike the other locks, this wheel wraps after 8, so it never shows 9 and only 0 to 8
-		// can be entered.
-		if(input_num[num] == 8){
+		if(input_num[num] == 9){
 			input_num[num] = 0;
 		}else{
 			input_num[num] += 1;
