@@ -38,6 +38,7 @@ namespace Player
 			"Woman_Chara_Body", "Villian_Chara_Body", "Maid_Chara_Body", "Hint_Chara_Body",
 			"Commons_Sc02_Flip_01", "Commons_Sc05_Flip_01", "Event_Base", "Result", "Result_Btn", "Result_Text",
 			"Screen_Set_02", "Screen_Set_03", "Screen_Set_04", "Screen_Set_05", "Screen_Set_06", "Screen_Set_07", "Screen_Set_08",
+			"St11_Record_02", "St15_Evidences",
 		};
 
 		/// <summary>
