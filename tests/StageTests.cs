@@ -127,7 +127,7 @@ public class StageTests : PlayerTest
 		Assert.False(Line());
 		float opened = Time.time;
 		Play(Ui + "PreHintClose");
-		Assert.InRange(Time.time - opened, 1f, 1.2f);
+		Assert.InRange(Time.time - opened, 0.99f, 1.1f);
 		Assert.True(Line() && !On("Hint_Obj"));
 
 		Play(Ui + "PreHintOpen Btn_Hint_02", Ui + "PreHintClose", Ui + "PreHintOpen Btn_Hint_02");
