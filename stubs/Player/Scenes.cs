@@ -21,7 +21,7 @@ namespace Player
 			{ "use_item", 5 }, { "use_focus", 5 }, { "screen_set", 8 }, { "name_frame", 2 }, { "name_label", 2 },
 			{ "btn_move", 2 }, { "StageBtn", 25 }, { "StageClear", 25 }, { "page", 5 }, { "sc02_flip", 2 },
 			{ "sc05_flip", 2 }, { "sprite", 10 }, { "bgm_list", 2 }, { "se_list", 2 }, { "dummys", 2 },
-			{ "st08_key", 5 },
+			{ "st08_key", 5 }, { "st10_switch", 16 },
 		};
 
 		/// <summary>Scripts that an object filled for a field carries besides the placeholder's own.</summary>
