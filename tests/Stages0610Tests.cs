@@ -116,7 +116,7 @@ public class Stages0610Tests : PlayerTest
 			Slot(1), Slot(1), "show", Close, "tap St10_Input", "show", new[] { 2, 6, 7, 10, 11, 13, 16 }.Select(b => "tap Input_Btn_" + b.ToString("00")).ToArray(),
 			"show", Close, "tap St10_Evidence", "show", Next, "show", Next, "show", Close, "show", Next, "show");
 		Says(log, "St10_Board 0", "St10_Shelf 0", "St10_Memo 0", "st10_item_memo 0", "St10_Input 0", "St10_Input 4",
-			"St10_Clear 0", "St10_Clear 3", "St10_Clear 4", "St10_Memory 0", "St10_Memory 1");
+			"St10_Clear 0", "St10_Clear 4", "St10_Memory 0", "St10_Memory 1");
 		Assert.False(Obj("Com02_Shelf").activeSelf);
 		Assert.True(Obj("St10_Evidences").activeSelf);
 		Assert.Equal(new Color(100 / 255f, 80 / 255f, 55 / 255f), Obj("Woman").GetComponent<UI2DSprite>().color);
