@@ -63,7 +63,7 @@ public class Stages0005Tests : PlayerTest
 	public void St01IntroDialLockBoxEvidenceClear()
 	{
 		Said(Start("St.01"), "St01_Intro 0");
-		Said(Play(L(Back, Look("St01_Picture"), "tap St01_Input", "show", Keys("Input_Btn_0", "11233444"), "show", Back,
+		Said(Play(L(Back, Look("St01_Picture"), "tap St01_Input", "show", Keys("Input_Btn_0", "111111111111233444"), "show", Back,
 			"tap St01_Box", "show", "tap St01_Up_Box", "show", Back)),
 			"St01_Picture 0", "St01_Input 0", "St01_Input 4", "St01_Box 0", "St01_Clear 0");
 		Assert.False(Obj("Input_Sprt_01").GetComponent<Collider>().enabled);
