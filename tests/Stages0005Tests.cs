@@ -75,7 +75,7 @@ public class Stages0005Tests : PlayerTest
 	{
 		Start("St.02");
 		Said(Play(L(Look("Com01_Chair"), Look("Com03_Recorder"), Look("Com02_Phone"), Look("Com08_Table"),
-			"tap St02_Input", "show", Keys("Input_Btn_0", "11111223333333344 44".Replace(" ", "")), "show", Back,
+			"tap St02_Input", "show", Keys("Input_Btn_0", "111112233333333" + "4444"), "show", Back,
 			"tap St02_Box", "show", "tap St02_Up_Box", "show", Back)),
 			"St02_Hint_01 0", "St02_Hint_02 0", "St02_Hint_03 0", "St02_Hint_04 0", "St02_Input 0", "St02_Input 2", "St02_Box 0", "St02_Clear 0");
 		Clears(2);
