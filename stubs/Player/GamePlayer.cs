@@ -101,15 +101,18 @@ namespace Player
 		/// <summary>What a button's event does: calls METHOD on the object's scripts with ARG.</summary>
 		void Send(GameObject go, string method, string arg)
 		{
-			ParameterInfo parameter = go.GetComponents<Component>().Select(c => Method(c.GetType(), method)).FirstOrDefault(m => m != null)?.GetParameters().FirstOrDefault();
-			object value = arg;
-			if (parameter != null && arg != null)
-			{
-				Type t = parameter.ParameterType;
-				if (t == typeof(GameObject)) value = Object(arg);
-				else if (t != typeof(string)) value = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
-			}
+			object value = arg == null ? null : go.GetComponents<Component>().Select(c => Method(c.GetType(), method)?.GetParameters().FirstOrDefault()?.ParameterType)
+				.Where(t => t != null).Select(t => Value(arg, t)).FirstOrDefault(v => v != null) ?? arg;
 			go.SendMessage(method, value);
+		}
+
+		/// <summary>ARG as a parameter of that type takes it (an object of the scene, a number, text); null if it cannot.</summary>
+		object Value(string arg, Type t)
+		{
+			if (t == typeof(GameObject)) return Object(arg);
+			if (t == typeof(string)) return arg;
+			try { return Convert.ChangeType(arg, t, CultureInfo.InvariantCulture); }
+			catch (Exception e) when (e is FormatException || e is InvalidCastException) { return null; }
 		}
 
 		static MethodInfo Method(Type type, string name)
