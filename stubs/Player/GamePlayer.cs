@@ -141,6 +141,7 @@ namespace Player
 					}
 					Component c = go.GetComponent(type) ?? go.AddComponent(type);
 					Scenes.Fill(c, Runtime.SceneName);
+					if (Scenes.artSizes.TryGetValue(type, out float size)) go.GetComponent<BoxCollider>().size = new Vector3(size, size, 1);
 				}
 			});
 		}

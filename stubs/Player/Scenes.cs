@@ -30,6 +30,9 @@ namespace Player
 			{ "UIManager.menu_obj", new[] { typeof(PointManager) } },
 		};
 
+		/// <summary>Art wider than a placeholder's one unit: an object carrying the script spans that many units (a picture scrubbed clean).</summary>
+		public static readonly Dictionary<Type, float> artSizes = new Dictionary<Type, float> { { typeof(Scrub), 5 } };
+
 		/// <summary>The objects of a stage that start hidden (blocker on, clear screen, menu and joint hidden).</summary>
 		static readonly string[] stageHidden =
 		{
