@@ -62,9 +62,9 @@ public class ParticleManager : MonoBehaviour {
 				
 
 				ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().Play();
-				// Each live effect gets a name from TouchEffect1 to TouchEffect10; Find looks it
-				// up by that name and destroys it once its particle lifetime ends.
-				Destroy(GameObject.Find("TouchEffect"+ParticleOnCnt), ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().startLifetime);
+				// Each effect gets a name from TouchEffect1 to TouchEffect10 and is destroyed once its
+				// particle lifetime ends.
+				Destroy(ParticleObj[ParticleOnCnt-1], ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().startLifetime);
 				
 				if(ParticleOnCnt == 10){
 					ParticleOnCnt = 0;
