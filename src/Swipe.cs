@@ -29,6 +29,7 @@ public class Swipe : MonoBehaviour
 						//触れ始めの座標を保存
 						cont_flg = true;
 						start_pos = touch.position;
+						direction_pos = new Vector2 (0, 0);
 						break;
 					case TouchPhase.Moved:
 						direction_pos = touch.position - start_pos;
