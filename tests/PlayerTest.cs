@@ -40,6 +40,18 @@ public abstract class PlayerTest
 		return printed;
 	}
 
+	/// <summary>The clear screen's button fades, shows the joint and saves the progress of stage n.</summary>
+	protected void ClearSaves(int n)
+	{
+		Assert.True(Obj("Clear_Btn").activeSelf);
+		Assert.False(PlayerPrefs.HasKey("ClearStage" + n));
+		Play("send \"NGUI Root\" GoClear");
+		Assert.True(Obj("Joint").activeSelf);
+		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
+		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
+		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
+	}
+
 	protected static GameObject Obj(string name)
 	{
 		return Scenes.Find(name);

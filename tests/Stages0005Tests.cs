@@ -24,15 +24,9 @@ public class Stages0005Tests : PlayerTest
 	/// <summary>Closing the evidence shows the clear screen, saving nothing yet; its button fades, saves, opens the joint.</summary>
 	void Clears(int n)
 	{
-		Assert.True(Obj("Clear_Btn").activeSelf);
-		Assert.False(PlayerPrefs.HasKey("ClearStage" + n));
-		Play("send \"NGUI Root\" GoClear");
+		ClearSaves(n);
 		Assert.False(Obj("Clear_Obj").activeSelf);
-		Assert.True(Obj("Joint").activeSelf);
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
 		Assert.Equal(n, PlayerPrefs.GetInt("StageNo"));
-		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
 	}
 
 	/// <summary>Stage 0 keeps its controls locked (no puzzle, no clear), releases the camera fade, runs the shared gimmicks.</summary>

@@ -46,12 +46,7 @@ public class Stages0610Tests : PlayerTest
 	{
 		Assert.True(Obj("Tool_Btn_Close").activeSelf);
 		Play(Close);
-		Assert.True(Obj("Clear_Btn").activeSelf);
-		Play("send \"NGUI Root\" GoClear");
-		Assert.True(Obj("Joint").activeSelf);
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
+		ClearSaves(n);
 	}
 
 	[Fact]

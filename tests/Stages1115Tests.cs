@@ -29,12 +29,7 @@ public class Stages1115Tests : PlayerTest
 	void Cleared(int stage)
 	{
 		Play("send \"NGUI Root\" set_close_mode True", Back);
-		Assert.True(Obj("Clear_Btn").activeSelf);
-		Play("send \"NGUI Root\" GoClear");
-		Assert.True(Obj("Joint").activeSelf);
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("StageNo" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("MyScore"));
+		ClearSaves(stage);
 	}
 
 	[Fact]

@@ -38,12 +38,7 @@ public class Stages1620Tests : PlayerTest
 	void Saved(int n)
 	{
 		Play(Back);
-		Assert.True(Obj("Clear_Btn").activeSelf);
-		Play("send \"NGUI Root\" GoClear");
-		Assert.True(Obj("Joint").activeSelf);
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.Equal(n, PlayerPrefs.GetInt("MyScore"));
+		ClearSaves(n);
 	}
 
 	void Says(string tap, string text)

@@ -30,12 +30,7 @@ public class Stages2125Tests : PlayerTest
 	{
 		Assert.False(Obj("Clear_Obj").activeSelf);
 		Play(Back);
-		Assert.True(Obj("Clear_Btn").activeSelf);
-		Play("send \"NGUI Root\" GoClear");
-		Assert.True(Obj("Joint").activeSelf);
-		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("StageNo" + stage));
-		Assert.Equal(stage, PlayerPrefs.GetInt("MyScore"));
+		ClearSaves(stage);
 	}
 
 	[Fact]
