@@ -188,17 +188,17 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		/// <summary>Calls the method of that name on every script of the object.</summary>
+		/// <summary>Calls the method of that name on every script of the object whose parameter takes the value; a coroutine is started.</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
 			{
 				MethodInfo m = Runtime.Method(mb.GetType(), methodName);
-				if (m == null) continue;
+				if (m == null || value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) continue;
 				received = true;
 				object[] args = m.GetParameters().Length == 0 ? new object[0] : new object[] { value };
-				Runtime.Call(mb, m, args);
+				if (Runtime.Call(mb, m, args) is IEnumerator routine) Runtime.StartCoroutine(mb, routine, methodName);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
