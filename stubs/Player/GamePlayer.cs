@@ -98,10 +98,11 @@ namespace Player
 			Input.Lift();
 		}
 
-		/// <summary>What a button's event does: calls METHOD on the object's scripts with ARG.</summary>
+		/// <summary>What a button's event does: calls METHOD on the object's scripts with ARG (typed for the first that a word can give).</summary>
 		void Send(GameObject go, string method, string arg)
 		{
-			ParameterInfo parameter = go.GetComponents<Component>().Select(c => Method(c.GetType(), method)).FirstOrDefault(m => m != null)?.GetParameters().FirstOrDefault();
+			ParameterInfo parameter = go.GetComponents<Component>().Select(c => Method(c.GetType(), method)).Where(m => m != null)
+				.Select(m => m.GetParameters().FirstOrDefault()).FirstOrDefault(p => p == null || p.ParameterType == typeof(GameObject) || typeof(IConvertible).IsAssignableFrom(p.ParameterType));
 			object value = arg;
 			if (parameter != null && arg != null)
 			{
@@ -137,7 +138,9 @@ namespace Player
 						continue;
 					}
 					Component c = go.GetComponent(type) ?? go.AddComponent(type);
+					Scenes.Link = true;
 					Scenes.Fill(c, Runtime.SceneName);
+					Scenes.Link = false;
 				}
 			});
 		}

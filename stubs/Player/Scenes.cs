@@ -53,6 +53,15 @@ namespace Player
 			{ "St.24", new[] { "St24_Window_Crystal" } },
 		};
 
+		/// <summary>Assets that the scene's lists name otherwise than their field: the sounds played by name.</summary>
+		static readonly Dictionary<string, string> assetNames = new Dictionary<string, string>
+		{
+			{ "Se_List_01_Clip", "ドアが開く音" },
+		};
+
+		/// <summary>While the player's `new` fills a script, a GameObject field takes the scene's object of its name, as the editor links it.</summary>
+		public static bool Link;
+
 		/// <summary>What every placeholder carries besides its collider and sprite renderer.</summary>
 		static readonly Type[] art = { typeof(Collider2D), typeof(UISprite), typeof(UILabel), typeof(UI2DSprite), typeof(UIAnchor), typeof(tk2dSprite), typeof(SpriteManager) };
 		static readonly Type[] tweens = { typeof(TweenAlpha), typeof(TweenPosition), typeof(TweenRotation) };
@@ -239,7 +248,7 @@ namespace Player
 
 		static object Make(Type type, string name, Component owner, string scene, string field)
 		{
-			if (type == typeof(GameObject)) return Extra(Placeholder(name), field, scene);
+			if (type == typeof(GameObject)) return Extra((Link ? Find(name) : null) ?? Placeholder(name), field, scene);
 			if (type == typeof(SerifuSetting)) return Table(name.ToLower(), scene);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
@@ -256,7 +265,7 @@ namespace Player
 			if (typeof(UnityEngine.Object).IsAssignableFrom(type))
 			{
 				UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
-				asset.name = name;
+				asset.name = assetNames.TryGetValue(name, out string named) ? named : name;
 				return asset;
 			}
 			object plain = Activator.CreateInstance(type);
