@@ -98,7 +98,7 @@ namespace Player
 			Input.Lift();
 		}
 
-		/// <summary>What a button's event does: calls METHOD on the object's scripts with ARG.</summary>
+		/// <summary>What a button's event does: calls METHOD on the object's scripts with ARG (typed for the first that a word can give).</summary>
 		void Send(GameObject go, string method, string arg)
 		{
 			object value = arg == null ? null : go.GetComponents<Component>().Select(c => Method(c.GetType(), method)?.GetParameters().FirstOrDefault()?.ParameterType)
@@ -140,8 +140,10 @@ namespace Player
 						continue;
 					}
 					Component c = go.GetComponent(type) ?? go.AddComponent(type);
+					Scenes.Link = true;
 					Scenes.Fill(c, Runtime.SceneName);
 					if (Scenes.artSizes.TryGetValue(type, out float size)) go.GetComponent<BoxCollider>().size = new Vector3(size, size, 1);
+					Scenes.Link = false;
 				}
 			});
 		}
