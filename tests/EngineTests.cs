@@ -15,11 +15,11 @@ public class EngineTests : PlayerTest
 		AudioSource[] se = Obj("Sound").GetComponents<AudioSource>().Skip(1).ToArray();
 
 		sound.PlayBGM("Bgm_List_02_Clip");
-		sound.PlaySE("Se_List_01_Clip");
+		sound.PlaySE("Se_List_02_Clip");
 		Play("wait 0.1");
 		Assert.Equal("Bgm_List_02_Clip", bgm.clip.name);
 		Assert.True(bgm.isPlaying && bgm.loop);
-		Assert.True(sound.IsPlaySE("Se_List_01_Clip"));
+		Assert.True(sound.IsPlaySE("Se_List_02_Clip"));
 
 		sound.bgm_mute = sound.se_mute = true;
 		Play("wait 0.1");
@@ -31,9 +31,9 @@ public class EngineTests : PlayerTest
 		Assert.Equal(1f, se[0].volume);
 
 		sound.StopBGM();
-		sound.StopSE("Se_List_01_Clip");
+		sound.StopSE("Se_List_02_Clip");
 		Assert.False(bgm.isPlaying);
-		Assert.False(sound.IsPlaySE("Se_List_01_Clip"));
+		Assert.False(sound.IsPlaySE("Se_List_02_Clip"));
 
 		Play("load Sys.StageSelect", "new Sound2 SoundManager");
 		Assert.Null(Obj("Sound2"));
