@@ -90,13 +90,7 @@ namespace UnityEngine
 		internal bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new()
-		{
-			return new T { name = typeof(T).Name };
-		}
-	}
+	public class ScriptableObject : Object { }
 
 	public sealed class GameObject : Object
 	{
@@ -106,7 +100,6 @@ namespace UnityEngine
 
 		public Transform transform { get; }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 
 		public GameObject() : this("New Game Object") { }
 

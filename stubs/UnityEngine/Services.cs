@@ -36,7 +36,6 @@ namespace UnityEngine
 		Moved = 1,
 		Stationary = 2,
 		Ended = 3,
-		Canceled = 4,
 	}
 
 	public struct Touch
@@ -246,9 +245,6 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		}
 
-		/// <summary>Forgets every key and reads the file again on the next use.</summary>
-		public static void Reload() { values = null; }
-
 		public static void DeleteAll() { values = new Dictionary<string, JsonElement>(); }
 	}
 
@@ -285,7 +281,6 @@ namespace UnityEngine
 	{
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) };
 			try
@@ -302,10 +297,8 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; }
 		public string text { get; }
 		public string error { get; }
-		public bool isDone { get { return true; } }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}
