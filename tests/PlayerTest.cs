@@ -14,6 +14,21 @@ public abstract class PlayerTest
 {
 	protected GamePlayer player;
 
+	/// <summary>The back button, the dialogue's tap button.</summary>
+	protected const string Back = "send \"NGUI Root\" PreBackBtn", Next = "send \"NGUI Root\" PreTapBtn";
+
+	/// <summary>Pushing item slot n (from 1).</summary>
+	protected static string Use(int slot) { return "send Item_Frame Push Use_Item" + (slot - 1); }
+
+	/// <summary>Taps Input_Btn_01, _02 … as often as each count says (a wheel lock's code).</summary>
+	protected static string[] Dials(params int[] counts)
+	{
+		return counts.SelectMany((n, i) => Enumerable.Repeat("tap Input_Btn_0" + (i + 1), n)).ToArray();
+	}
+
+	/// <summary>The dialogue line that shows.</summary>
+	protected static string Said { get { return Text("Tool_Serifu_Label"); } }
+
 	static PlayerTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "escape-test-prefs-" + Environment.ProcessId + ".json"));

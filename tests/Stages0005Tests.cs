@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>St.00 to St.05 played as a player would, from load to the saved clear.</summary>
 public class Stages0005Tests : PlayerTest
 {
-	const string Back = "send \"NGUI Root\" PreBackBtn", Next = "send \"NGUI Root\" PreTapBtn", Slot1 = "send Item_Frame Push Use_Item0";
+	const string Slot1 = "send Item_Frame Push Use_Item0";
 
 	static string[] L(params object[] parts) { return parts.SelectMany(p => p as IEnumerable<string> ?? new[] { (string)p }).ToArray(); }
 
@@ -16,7 +16,7 @@ public class Stages0005Tests : PlayerTest
 	/// <summary>Tap, read the text it shows, close.</summary>
 	static string[] Look(string name) { return new[] { "tap " + name, "show", Back }; }
 
-	static void Said(List<string> printed, params string[] texts)
+	static void Shown(List<string> printed, params string[] texts)
 	{
 		foreach (string t in texts) Assert.Contains("Tool_Serifu_Label: " + t, printed);
 	}
@@ -44,7 +44,7 @@ public class Stages0005Tests : PlayerTest
 		Play("send Manager Gimmic sc01_Slide_Right");
 		Assert.False(Obj("Gimmic_Blocker").activeSelf);
 		Assert.NotEqual(shelf, Obj("Commons_Sc01_Slide").transform.localPosition);
-		Said(Play("tap sc02_Flip_Open", "tap sc05_Flip_Open", "tap Com01_Chair", "show"), "Com01_Chair 0");
+		Shown(Play("tap sc02_Flip_Open", "tap sc05_Flip_Open", "tap Com01_Chair", "show"), "Com01_Chair 0");
 		Assert.True(Obj("Commons_Sc02_Flip_01").activeSelf && Obj("Commons_Sc05_Flip_01").activeSelf);
 		Play(Back);
 		Assert.Equal(shelf, Obj("Commons_Sc01_Slide").transform.localPosition);
@@ -56,8 +56,8 @@ public class Stages0005Tests : PlayerTest
 	[Fact]
 	public void St01IntroDialLockBoxEvidenceClear()
 	{
-		Said(Start("St.01"), "St01_Intro 0");
-		Said(Play(L(Back, Look("St01_Picture"), "tap St01_Input", "show", Keys("Input_Btn_0", "111111111111233444"), "show", Back,
+		Shown(Start("St.01"), "St01_Intro 0");
+		Shown(Play(L(Back, Look("St01_Picture"), "tap St01_Input", "show", Keys("Input_Btn_0", "111111111111233444"), "show", Back,
 			"tap St01_Box", "show", "tap St01_Up_Box", "show", Back)),
 			"St01_Picture 0", "St01_Input 0", "St01_Input 4", "St01_Box 0", "St01_Clear 0");
 		Assert.False(Obj("Input_Sprt_01").GetComponent<Collider>().enabled);
@@ -68,7 +68,7 @@ public class Stages0005Tests : PlayerTest
 	public void St02HintsDialLockBoxEvidenceClear()
 	{
 		Start("St.02");
-		Said(Play(L(Look("Com01_Chair"), Look("Com03_Recorder"), Look("Com02_Phone"), Look("Com08_Table"),
+		Shown(Play(L(Look("Com01_Chair"), Look("Com03_Recorder"), Look("Com02_Phone"), Look("Com08_Table"),
 			"tap St02_Input", "show", Keys("Input_Btn_0", "111112233333333" + "4444"), "show", Back,
 			"tap St02_Box", "show", "tap St02_Up_Box", "show", Back)),
 			"St02_Hint_01 0", "St02_Hint_02 0", "St02_Hint_03 0", "St02_Hint_04 0", "St02_Input 0", "St02_Input 2", "St02_Box 0", "St02_Clear 0");
@@ -80,15 +80,15 @@ public class Stages0005Tests : PlayerTest
 	public void St03MatchStoveClockDialsEvidenceClear()
 	{
 		Start("St.03");
-		Said(Play(L(Look("Com04_Stove"), Look("Com02_Phone"), Look("Com08_Table"), Look("St03_Match"), Slot1, Slot1, "show", Back,
+		Shown(Play(L(Look("Com04_Stove"), Look("Com02_Phone"), Look("Com08_Table"), Look("St03_Match"), Slot1, Slot1, "show", Back,
 			"tap St03_Stove", Slot1, Slot1, "tap St03_Up_Stove", "show", Back, Look("Com04_Stove"))),
 			"St03_Stove 0", "St02_Hint_03 0", "St02_Hint_04 0", "St03_Match 0", "st03_item_match 0", "St03_Stove 2", "St03_Stove 4");
 		Assert.False(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
 		Assert.False(Obj("St03_Stove_Dummy").activeSelf);
-		Said(Play(L("tap St03_Input", Keys("St03_Input_0", "111111" + new string('2', 12) + "3333"), "show", Back)), "St03_Input 2");
+		Shown(Play(L("tap St03_Input", Keys("St03_Input_0", "111111" + new string('2', 12) + "3333"), "show", Back)), "St03_Input 2");
 		Assert.Equal(0f, Obj("St03_Time_02").transform.localEulerAngles.z);
 		Assert.False(Obj("St03_Input_01").GetComponent<Collider>().enabled);
-		Said(Play("tap St03_Open", "tap St03_Up_Open", "show", Back), "St03_Clear 0");
+		Shown(Play("tap St03_Open", "tap St03_Up_Open", "show", Back), "St03_Clear 0");
 		Clears(3);
 	}
 
@@ -96,12 +96,12 @@ public class Stages0005Tests : PlayerTest
 	public void St04CurtainKeypadBoxEvidenceClear()
 	{
 		Start("St.04");
-		Said(Play(L("tap St04_Black", "show", Back, "tap St04_Curtain_Left", Look("Com07_Mirror"), Look("Com01_Chair"), Look("Com03_Recorder"),
+		Shown(Play(L("tap St04_Black", "show", Back, "tap St04_Curtain_Left", Look("Com07_Mirror"), Look("Com01_Chair"), Look("Com03_Recorder"),
 			Look("Com02_Phone"), Look("Com08_Table"), Look("St04_Box"), "tap St04_Input", "show", Keys("St04_Input_0", "142321"), "show", Back)),
 			"St04_Curtain 0", "St04_Mirror 0", "St02_Hint_01 0", "St02_Hint_02 0", "St02_Hint_03 0", "St02_Hint_04 0", "St04_Box 0", "St04_Input 0", "St04_Input 2");
 		Assert.False(Obj("St04_Black").activeSelf || Obj("St04_Close_Obj_01").activeSelf);
 		Assert.True(Obj("St04_Open_Obj_01").activeSelf);
-		Said(Play("tap St04_Box", "tap St04_Up_Box", "show", Back), "St04_Clear 0");
+		Shown(Play("tap St04_Box", "tap St04_Up_Box", "show", Back), "St04_Clear 0");
 		Clears(4);
 	}
 
@@ -110,19 +110,19 @@ public class Stages0005Tests : PlayerTest
 	public void St05PicturesLockEvidenceMemoryClear()
 	{
 		Start("St.05");
-		Said(Play(L(Look("St05_Curtain"), Look("St05_Picture_A"), Look("St05_Picture_B"), Slot1, Slot1, "show",
+		Shown(Play(L(Look("St05_Curtain"), Look("St05_Picture_A"), Look("St05_Picture_B"), Slot1, Slot1, "show",
 			"send Item_Frame Push Use_Item1", "tap Up_Picture_A", "show", Back)),
 			"St05_Curtain 0", "St05_Picture_A 0", "St05_Picture_B 0", "st05_item_picture_a 0", "St05_Picture 0");
 		Assert.False(Obj("St05_Picture_01").activeSelf || Obj("St05_Picture_02").activeSelf);
 		Assert.Equal("st05_item_picture", Obj("Use_Item_01").GetComponent<UISprite>().spriteName);
 		Assert.False(Obj("Use_Item_02").GetComponent<UISprite>().enabled);
-		Said(Play(L("tap St05_Input", "show", Keys("Input_Btn_0", "223333444444444"), "show", Back, "tap St05_Evidence", "show", Back, "show")),
+		Shown(Play(L("tap St05_Input", "show", Keys("Input_Btn_0", "223333444444444"), "show", Back, "tap St05_Evidence", "show", Back, "show")),
 			"St05_Input 0", "St05_Input 4", "St05_Clear 0", "St05_Memory 0");
 		Assert.False(Obj("St05_Lock").activeSelf);
 		Assert.True(Obj("St05_Memory").activeSelf);
 		Assert.False(Obj("Tool_Top").activeSelf);
 		Assert.Equal(120f / 255f, Obj("Villain").GetComponent<UI2DSprite>().color.g, 3);
-		Said(Play(Next, "show"), "St05_Memory 1");
+		Shown(Play(Next, "show"), "St05_Memory 1");
 		Assert.Equal(80f / 255f, Obj("Villain").GetComponent<UI2DSprite>().color.g, 3);
 		Play(Back);
 		Clears(5);
@@ -133,18 +133,18 @@ public class Stages0005Tests : PlayerTest
 	public void WrongCodesAndItemsNotHeldOpenNothing()
 	{
 		Start("St.01");
-		Said(Play(L(Back, "tap St01_Input", Keys("Input_Btn_0", "11123334444444444"), "show")), "St01_Input 0");
+		Shown(Play(L(Back, "tap St01_Input", Keys("Input_Btn_0", "11123334444444444"), "show")), "St01_Input 0");
 		Assert.True(Obj("Input_Sprt_04").GetComponent<Collider>().enabled);
 
 		Start("St.03");
-		Said(Play(L("tap St03_Stove", "tap St03_Up_Stove", Back, Look("Com04_Stove"), "tap St03_Input", Keys("St03_Input_0", "1111133332"))), "St03_Stove 0");
+		Shown(Play(L("tap St03_Stove", "tap St03_Up_Stove", Back, Look("Com04_Stove"), "tap St03_Input", Keys("St03_Input_0", "1111133332"))), "St03_Stove 0");
 		Assert.True(Obj("St03_Stove_Dummy").activeSelf && Obj("St03_Input_01").GetComponent<Collider>().enabled);
 
 		Start("St.04");
 		Assert.Contains("[sound] st00_ng", Play(L("tap St04_Input", Keys("St04_Input_0", "142322"))));
 		Assert.False(Obj("Gimmic_Blocker").activeSelf);
 		Assert.True(Obj("Input_Sprt_01").GetComponent<Collider>().enabled);
-		Said(Play(L("show", Keys("St04_Input_0", "142321"), "show")), "St04_Input 0", "St04_Input 2");
+		Shown(Play(L("show", Keys("St04_Input_0", "142321"), "show")), "St04_Input 0", "St04_Input 2");
 
 		Start("St.05");
 		Play(L(Look("St05_Picture_A"), Slot1, Slot1, "tap Up_Picture_A", "send Item_Frame Push Use_Item1", "tap Up_Picture_A"));

@@ -5,14 +5,10 @@ using Xunit;
 /// <summary>St.06 to St.10 played from load to the saved clear, as a player would.</summary>
 public class Stages0610Tests : PlayerTest
 {
-	const string Close = "send \"NGUI Root\" PreBackBtn", Next = "send \"NGUI Root\" PreTapBtn";
-
-	static string Slot(int n) { return "send Item_Frame Push Use_Item" + (n - 1); }
-
 	/// <summary>A wheel code: digit d of wheel i is d taps on Input_Btn_0i.</summary>
 	static string[] Code(string code)
 	{
-		return code.SelectMany((d, i) => Enumerable.Repeat("tap Input_Btn_0" + (i + 1), d - '0')).ToArray();
+		return Dials(code.Select(d => d - '0').ToArray());
 	}
 
 	/// <summary>Plays commands and command lists in turn; gives back all that was printed.</summary>
@@ -45,7 +41,7 @@ public class Stages0610Tests : PlayerTest
 	void Cleared(int n)
 	{
 		Assert.True(Obj("Tool_Btn_Close").activeSelf);
-		Play(Close);
+		Play(Back);
 		ClearSaves(n);
 	}
 
@@ -53,9 +49,9 @@ public class Stages0610Tests : PlayerTest
 	public void St06ClothWipesPictureItsCodeOpensEvidence()
 	{
 		Begin("St.06");
-		string log = Run("tap St06_Input", "show", Close, "tap St06_Cloth", "show", Close,
-			"tap St06_Picture", Slot(1), "tap St06_Up_Dirt", "show", Close,
-			"tap St06_Input", Code("81432"), "show", Close, "tap St06_Evidence", "show");
+		string log = Run("tap St06_Input", "show", Back, "tap St06_Cloth", "show", Back,
+			"tap St06_Picture", Use(1), "tap St06_Up_Dirt", "show", Back,
+			"tap St06_Input", Code("81432"), "show", Back, "tap St06_Evidence", "show");
 		Says(log, "St06_Input 0", "St06_Cloth 0", "St06_Picture 4", "St01_Input 4", "St06_Clear 0");
 		Assert.False(Obj("St06_Dirt_Dummy").activeSelf);
 		Cleared(6);
@@ -65,9 +61,9 @@ public class Stages0610Tests : PlayerTest
 	public void St07BrickGivesCoinCoinOpensPhoneCodeOpensEvidence()
 	{
 		Begin("St.07");
-		string log = Run("tap St07_Hint", "show", Close, "tap St07_Brick", "show", "tap St07_Up_Brick", "show", Close,
-			"tap St07_Coin", "show", Close, "tap St07_Phone", "show", Slot(1), "tap St07_Up_Cover", "show",
-			Code("2123"), "show", Close, "tap St07_Evidence", "show");
+		string log = Run("tap St07_Hint", "show", Back, "tap St07_Brick", "show", "tap St07_Up_Brick", "show", Back,
+			"tap St07_Coin", "show", Back, "tap St07_Phone", "show", Use(1), "tap St07_Up_Cover", "show",
+			Code("2123"), "show", Back, "tap St07_Evidence", "show");
 		Says(log, "St07_Hint 0", "St07_Brick 0", "St07_Brick 2", "St07_Coin 0", "St07_Phone 0", "St07_Phone 2", "St01_Input 4", "St07_Clear 0");
 		Assert.True(Obj("St07_Hole").activeSelf);
 		Assert.False(Obj("St07_Cover").activeSelf);
@@ -78,9 +74,9 @@ public class Stages0610Tests : PlayerTest
 	public void St08FilmShowsMelodyPianoGivesMemoCodeOpensBox()
 	{
 		Begin("St.08");
-		string log = Run("tap St08_Film", "show", Close, "tap St08_Hint", Slot(1), "tap St08_Hint", "show", Close,
-			"tap St08_Piano", new[] { 5, 2, 4, 3, 1 }.Select(k => "tap St08_Piano_0" + k).ToArray(), "show", Close,
-			"tap St08_Memo", "show", Close, "tap St08_Input", "show", Code("8146"), "show", Close,
+		string log = Run("tap St08_Film", "show", Back, "tap St08_Hint", Use(1), "tap St08_Hint", "show", Back,
+			"tap St08_Piano", new[] { 5, 2, 4, 3, 1 }.Select(k => "tap St08_Piano_0" + k).ToArray(), "show", Back,
+			"tap St08_Memo", "show", Back, "tap St08_Input", "show", Code("8146"), "show", Back,
 			"tap St08_Box", "show", "tap St08_Up_Box", "show");
 		Says(log, "St08_Film 0", "St08_Hint 0", "St08_Piano 0", "St08_Memo 0", "St08_Input 0", "St08_Input 4", "St08_Box 0", "St08_Clear 0");
 		Assert.True(Obj("St08_Hint_Film").activeSelf);
@@ -92,10 +88,10 @@ public class Stages0610Tests : PlayerTest
 	{
 		Begin("St.09");
 		// The bar reaches the vase (slot 1), the book goes in slot 2; the key comes to slot 1.
-		string log = Run("tap St09_Bar", "show", Close, "tap St09_Cabinet_Top", "show", Close,
-			"tap St09_Vase", Slot(1), "tap St09_Hold", "show", Close, "tap St09_Book", "show", Close,
-			"tap St09_Stove", Slot(2), "tap St09_Up_Stove", "show", Slot(1), "tap St09_Up_Stove", "show",
-			"tap St09_Up_Stove", "show", Close, "tap St09_Lock", Slot(1), "tap St09_Lock", "show", Close,
+		string log = Run("tap St09_Bar", "show", Back, "tap St09_Cabinet_Top", "show", Back,
+			"tap St09_Vase", Use(1), "tap St09_Hold", "show", Back, "tap St09_Book", "show", Back,
+			"tap St09_Stove", Use(2), "tap St09_Up_Stove", "show", Use(1), "tap St09_Up_Stove", "show",
+			"tap St09_Up_Stove", "show", Back, "tap St09_Lock", Use(1), "tap St09_Lock", "show", Back,
 			"tap St09_Box", "show", "tap St09_Up_Box", "show");
 		Says(log, "St09_Bar 0", "St09_Vase 0", "St09_Lock 0", "St09_Book 0", "St09_Stove 0", "St09_Stove 6",
 			"St09_Key 0", "St09_Input 2", "St09_Box 0", "St09_Clear 0");
@@ -107,9 +103,9 @@ public class Stages0610Tests : PlayerTest
 	public void St10SwitchesOpenEvidenceItsEventsLeadToTheMemory()
 	{
 		Begin("St.10");
-		string log = Run("tap St10_Board", "show", Close, "tap St10_Shelf", "show", Close, "tap St10_Memo", "show", Close,
-			Slot(1), Slot(1), "show", Close, "tap St10_Input", "show", new[] { 2, 6, 7, 10, 11, 13, 16 }.Select(b => "tap Input_Btn_" + b.ToString("00")).ToArray(),
-			"show", Close, "tap St10_Evidence", "show", Next, "show", Next, "show", Close, "show", Next, "show");
+		string log = Run("tap St10_Board", "show", Back, "tap St10_Shelf", "show", Back, "tap St10_Memo", "show", Back,
+			Use(1), Use(1), "show", Back, "tap St10_Input", "show", new[] { 2, 6, 7, 10, 11, 13, 16 }.Select(b => "tap Input_Btn_" + b.ToString("00")).ToArray(),
+			"show", Back, "tap St10_Evidence", "show", Next, "show", Next, "show", Back, "show", Next, "show");
 		Says(log, "St10_Board 0", "St10_Shelf 0", "St10_Memo 0", "st10_item_memo 0", "St10_Input 0", "St10_Input 4",
 			"St10_Clear 0", "St10_Clear 4", "St10_Memory 0", "St10_Memory 1");
 		Assert.False(Obj("Com02_Shelf").activeSelf);
@@ -139,9 +135,9 @@ public class Stages0610Tests : PlayerTest
 
 		// Water before the book does nothing; the book alone gives no key; no key, no lock.
 		Begin("St.09");
-		Play("tap St09_Bar", Close, "tap St09_Vase", Slot(1), "tap St09_Hold", Close, "tap St09_Book", Close, "tap St09_Stove", Slot(1), "tap St09_Up_Stove");
+		Play("tap St09_Bar", Back, "tap St09_Vase", Use(1), "tap St09_Hold", Back, "tap St09_Book", Back, "tap St09_Stove", Use(1), "tap St09_Up_Stove");
 		Assert.True(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
-		log = Run("show", Slot(2), "tap St09_Up_Stove", "show", "tap St09_Up_Stove", "show", Close, "tap St09_Lock", "show");
+		log = Run("show", Use(2), "tap St09_Up_Stove", "show", "tap St09_Up_Stove", "show", Back, "tap St09_Lock", "show");
 		Says(log, "St09_Book 0", "St09_Stove 0", "St09_Stove 2", "St09_Input 0");
 		Assert.DoesNotContain("St09_Key 0", log);
 

@@ -5,18 +5,6 @@ using Xunit;
 /// <summary>Stages 11 to 15, each played from its load to its clear, and the branches the clear path skips.</summary>
 public class Stages1115Tests : PlayerTest
 {
-	const string Back = "send \"NGUI Root\" PreBackBtn", Next = "send \"NGUI Root\" PreTapBtn";
-
-	/// <summary>Taps button (wheel) i+1 taps[i] times.</summary>
-	static string[] Dial(params int[] taps)
-	{
-		return taps.SelectMany((n, i) => Enumerable.Repeat("tap Input_Btn_0" + (i + 1), n)).ToArray();
-	}
-
-	static string Use(int slot) { return "send Item_Frame Push Use_Item" + (slot - 1); }
-
-	static string Said { get { return Text("Tool_Serifu_Label"); } }
-
 	static string Up { get { return GameManager.manager.upscreen.now_up; } }
 
 	static T Stage<T>() { return Obj("Manager").GetComponent<T>(); }
@@ -52,7 +40,7 @@ public class Stages1115Tests : PlayerTest
 
 		Play(Back, Back, Back, Back, "tap St11_Input");
 		Assert.Equal("St11_Input 0", Said);
-		Play(Dial(4, 3, 2));
+		Play(Dials(4, 3, 2));
 		Assert.Equal("St11_Input 4", Said);
 		Assert.False(Hit(st.st11_input));
 		Play(Back, "tap St11_Box", "tap St11_Up_Box");
@@ -96,11 +84,11 @@ public class Stages1115Tests : PlayerTest
 		Play(Back, "tap St13_Input");
 		Assert.Equal("St13_Input 0", Said);
 		SpriteRenderer wheel = Obj("Input_Sprt_05").GetComponent<SpriteRenderer>();
-		Play(Dial(0, 0, 0, 0, 9));
+		Play(Dials(0, 0, 0, 0, 9));
 		Assert.Equal("Input_Sprt_05_9", wheel.sprite.name);
-		Play(Dial(0, 0, 0, 0, 1));
+		Play(Dials(0, 0, 0, 0, 1));
 		Assert.Equal("Input_Sprt_05_0", wheel.sprite.name);
-		Play(Dial(3, 5, 2, 2, 8));
+		Play(Dials(3, 5, 2, 2, 8));
 		Assert.Equal("St13_Input 4", Said);
 		Assert.False(Obj("St13_Lock").activeSelf);
 		Play(Back, "tap St13_Evidence");
@@ -121,7 +109,7 @@ public class Stages1115Tests : PlayerTest
 		}
 		Play("tap St14_Input", "tap St14_Lock");
 		Assert.Equal("St14_Input 0", Said);
-		Play(Dial(1, 8, 4, 9));
+		Play(Dials(1, 8, 4, 9));
 		Assert.Equal("St14_Input 4", Said);
 		Assert.False(Hit(Stage<ManagerSt14>().st14_input));
 		Play(Back, "tap St14_Box");
@@ -151,7 +139,7 @@ public class Stages1115Tests : PlayerTest
 		Assert.Equal(new[] { "st15_item_memo_harf", null }, new[] { Slot(1), Slot(2) });
 
 		Play(Back, "tap St15_Input");
-		Play(Dial(9, 0, 7, 0));
+		Play(Dials(9, 0, 7, 0));
 		Assert.Equal("St15_Input 4", Said);
 		Assert.False(Hit(st.st15_input));
 		Play(Back, "tap St15_Box", "tap St15_Up_Box");
@@ -182,7 +170,7 @@ public class Stages1115Tests : PlayerTest
 		Assert.Equal("St11_Niddle_Dummy 2", Said);
 		Assert.True(Hit(st11.st11_handle_dummy) && st11.st11_record_01.activeSelf && !st11.st11_record_02.activeSelf);
 		Play(Back, Back, Back, "tap St11_Input");
-		Play(Dial(4, 3, 1));
+		Play(Dials(4, 3, 1));
 		Assert.Equal("St11_Input 0", Said);
 		Assert.True(Hit(st11.st11_input));
 

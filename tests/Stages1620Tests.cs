@@ -5,21 +5,11 @@ using Xunit;
 /// <summary>St.16 to St.20, each played from its load to its clear as a player would.</summary>
 public class Stages1620Tests : PlayerTest
 {
-	const string Back = "send \"NGUI Root\" PreBackBtn";
-
-	string Say => Text("Tool_Serifu_Label");
-
 	/// <summary>Loads the stage past its fade; the close button closes every close-up.</summary>
 	void Load(string scene)
 	{
 		Start(scene);
 		Play("send \"NGUI Root\" set_close_mode True");
-	}
-
-	/// <summary>Taps Input_Btn_01, _02 … as often as each count says.</summary>
-	static string[] Dials(params int[] counts)
-	{
-		return counts.SelectMany((n, i) => Enumerable.Repeat("tap Input_Btn_0" + (i + 1), n)).ToArray();
 	}
 
 	/// <summary>St18: takes a pin from slots 1, 3, 4, 5 in turn and places it on each button.</summary>
@@ -31,7 +21,7 @@ public class Stages1620Tests : PlayerTest
 	void Evidence(int n)
 	{
 		Assert.Equal(new Vector3(3.2f, 4.8f, 0), Obj("St" + n + "_Evidence").transform.position);
-		Assert.Equal("St" + n + "_Clear 0", Say);
+		Assert.Equal("St" + n + "_Clear 0", Said);
 	}
 
 	/// <summary>The close button runs StageClear; the clear screen's button fades and saves.</summary>
@@ -44,14 +34,14 @@ public class Stages1620Tests : PlayerTest
 	void Says(string tap, string text)
 	{
 		Play(Back, "tap " + tap);
-		Assert.Equal(text, Say);
+		Assert.Equal(text, Said);
 	}
 
 	[Fact]
 	public void St16IntroHintsMemoDialsBox()
 	{
 		Load("St.16");
-		Assert.Equal("St16_Intro 0", Say);
+		Assert.Equal("St16_Intro 0", Said);
 		Says("Com06_Plant", "St16_Hint_01 0");
 		Says("Com02_Shelf", "St16_Hint_02 0");
 		Says("Com07_Mirror", "St16_Hint_03 0");
@@ -60,10 +50,10 @@ public class Stages1620Tests : PlayerTest
 		Says("St16_Memo", "St16_Memo 0");
 		Assert.False(Obj("St16_Memo_Dummy").activeSelf);
 		Play("send Item_Frame Push Use_Item0", "send Item_Frame Push Use_Item0");
-		Assert.Equal("st16_item_memo 0", Say);
+		Assert.Equal("st16_item_memo 0", Said);
 		Says("St16_Input", "St16_Input 0");
 		Play(Dials(9, 2, 1));
-		Assert.Equal("St16_Input 4", Say);
+		Assert.Equal("St16_Input 4", Said);
 		Assert.Equal("Input_Sprt_01_9", Obj("Input_Sprt_01").GetComponent<SpriteRenderer>().sprite.name);
 		Play(Back, "tap St16_Box");
 		Evidence(16);
@@ -78,7 +68,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St17_Memo", "St17_Memo 0");
 		Says("St17_Input", "St17_Input 0");
 		Play(Dials(6, 8));
-		Assert.Equal("St17_Input 4", Say);
+		Assert.Equal("St17_Input 4", Said);
 		Play(Back, "tap St17_Box", "tap St17_Up_Box");
 		Evidence(17);
 		Saved(17);
@@ -100,7 +90,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St18_Box", "St18_Box 0");
 		Says("St18_Input", "St18_Input 0");
 		Play(Pins(5, 8, 10, 16));
-		Assert.Equal("St18_Input 4", Say);
+		Assert.Equal("St18_Input 4", Said);
 		Play(Back, "tap St18_Box", "tap St18_Up_Box");
 		Evidence(18);
 		Saved(18);
@@ -117,7 +107,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St19_Box", "St19_Box 0");
 		Says("St19_Input", "St19_Input 0");
 		Play(Dials(1, 8, 6, 5));
-		Assert.Equal("St01_Input 4", Say);
+		Assert.Equal("St01_Input 4", Said);
 		Play(Back, "tap St19_Box", "tap St19_Up_Box");
 		Evidence(19);
 		Saved(19);
@@ -133,27 +123,27 @@ public class Stages1620Tests : PlayerTest
 		Says("St20_Glass", "St20_Glass 0");
 		Says("St20_Gear", "St20_Gear 0");
 		Play(Back, "tap St20_Toy", "send Item_Frame Push Use_Item0", "tap St20_Use_Spring");
-		Assert.Equal("St20_Toy 6", Say);
+		Assert.Equal("St20_Toy 6", Said);
 		Assert.True(Obj("St20_Toy_Dummy2").activeSelf && !Obj("St20_Toy_Dummy").activeSelf);
 		Says("Com03_Table", "Com03_Table 0");
 		Says("St20_Toy_02", "St20_Toy 6");
 		Play(Back, "send Item_Frame Push Use_Item2", "send Item_Frame Push Use_Item2");
-		Assert.Equal("st20_item_gear 0", Say);
+		Assert.Equal("st20_item_gear 0", Said);
 		Play("send Item_Frame Push Use_Item1", "tap St20_Up_Gear");
-		Assert.Equal("St20_Up_Gear 0", Say);
+		Assert.Equal("St20_Up_Gear 0", Said);
 		Assert.True(Obj("St20_Up_Glass").activeSelf);
 		Says("St20_Box", "St20_Box 0");
 		Assert.False(Obj("St20_Up_Glass").activeSelf);
 		Says("St20_Lock", "St20_Input 0");
 		Play(Dials(3, 3, 4));
-		Assert.Equal("St20_Input 4", Say);
+		Assert.Equal("St20_Input 4", Said);
 		Play(Back, "tap St20_Box", "tap St20_Up_Box");
 		Evidence(20);
 		Play(Back);
 		Assert.False(Obj("Tool_Top").activeSelf);
-		Assert.Equal("St20_Memory 0", Say);
+		Assert.Equal("St20_Memory 0", Said);
 		Play("send \"NGUI Root\" PreTapBtn");
-		Assert.Equal("St20_Memory 1", Say);
+		Assert.Equal("St20_Memory 1", Said);
 		Assert.Equal(new Color(1 / 2.55f, 0.8f / 2.55f, 0.55f / 2.55f), Obj("Woman").GetComponent<UI2DSprite>().color);
 		Saved(20);
 	}
@@ -174,11 +164,11 @@ public class Stages1620Tests : PlayerTest
 		Says("St18_Memo", "St18_Memo 0");
 		Says("St18_Input", "St18_Input 0");
 		Play("tap Input_Btn_05");
-		Assert.Equal("St18_Input 6", Say);
+		Assert.Equal("St18_Input 6", Said);
 		Assert.True(Obj("Input_Sprt_05").GetComponent<BoxCollider>().enabled);
 		Play(Back, "send Item_Frame Push Use_Item0", "tap St18_Pin", "tap St18_Pin", "tap St18_Input");
 		Assert.Contains("[sound] st00_ng", Play(Pins(1, 2, 3, 4)));
-		Assert.Equal("St18_Input 0", Say);
+		Assert.Equal("St18_Input 0", Said);
 		Assert.All(new[] { 1, 3, 4, 5 }, i => Assert.True(Obj("Use_Item_0" + i).GetComponent<UISprite>().enabled));
 		Assert.True(Obj("Input_Sprt_01").GetComponent<BoxCollider>().enabled && !Obj("Gimmic_Blocker").activeSelf);
 
@@ -187,6 +177,6 @@ public class Stages1620Tests : PlayerTest
 		Assert.False(Obj("St20_Toy_Dummy2").activeSelf || Obj("St20_Up_Glass").activeSelf);
 		Says("St20_Gear", "St20_Gear 0");
 		Play(Back, "send Item_Frame Push Use_Item0", "tap St20_Lock");
-		Assert.Equal("St20_Gear 2", Say);
+		Assert.Equal("St20_Gear 2", Said);
 	}
 }
