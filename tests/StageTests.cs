@@ -58,7 +58,7 @@ public class StageTests : PlayerTest
 		Start("St.03");
 		Play("tap Item12", "tap St03_Match");
 		Assert.False(On("Item12"));
-		UISprite[] slots = Enumerable.Range(1, 3).Select(i => Obj("Use_Item_0" + i).GetComponent<UISprite>()).ToArray();
+		UISprite[] slots = Enumerable.Range(1, 3).Select(i => Obj("Use_Item" + (i - 1)).GetComponent<UISprite>()).ToArray();
 		Assert.Equal(new[] { "Item12", "st03_item_match" }, slots.Take(2).Select(s => s.spriteName));
 		Assert.True(slots[0].enabled && slots[1].enabled && !slots[2].enabled);
 

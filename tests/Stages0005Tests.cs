@@ -60,8 +60,17 @@ public class Stages0005Tests : PlayerTest
 		Shown(Play(L(Back, Look("St01_Picture"), "tap St01_Input", "show", Keys("Input_Btn_0", "111111111111233444"), "show", Back,
 			"tap St01_Box", "show", "tap St01_Up_Box", "show", Back)),
 			"St01_Picture 0", "St01_Input 0", "St01_Input 4", "St01_Box 0", "St01_Clear 0");
-		Assert.False(Obj("Input_Sprt_01").GetComponent<Collider>().enabled);
 		Clears(1);
+	}
+
+	/// <summary>A solved dial is locked: a further tap neither turns it nor plays the key.</summary>
+	[Fact]
+	public void SolvedDialTakesNoFurtherTap()
+	{
+		Start("St.01");
+		Shown(Play(L(Back, "tap St01_Input", Keys("Input_Btn_0", "11233444"), "show")), "St01_Input 4");
+		Assert.DoesNotContain("[sound] st00_tenkey", Play("tap Input_Btn_01"));
+		Assert.Equal("Input_Btn_01_2", Obj("Input_Btn_01").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]
@@ -83,7 +92,7 @@ public class Stages0005Tests : PlayerTest
 		Shown(Play(L(Look("Com04_Stove"), Look("Com02_Phone"), Look("Com08_Table"), Look("St03_Match"), Slot1, Slot1, "show", Back,
 			"tap St03_Stove", Slot1, Slot1, "tap St03_Up_Stove", "show", Back, Look("Com04_Stove"))),
 			"St03_Stove 0", "St02_Hint_03 0", "St02_Hint_04 0", "St03_Match 0", "st03_item_match 0", "St03_Stove 2", "St03_Stove 4");
-		Assert.False(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
+		Assert.False(Obj("Use_Item0").GetComponent<UISprite>().enabled);
 		Assert.False(Obj("St03_Stove_Dummy").activeSelf);
 		Shown(Play(L("tap St03_Input", Keys("St03_Input_0", "111111" + new string('2', 12) + "3333"), "show", Back)), "St03_Input 2");
 		Assert.Equal(0f, Obj("St03_Time_02").transform.localEulerAngles.z);
@@ -114,8 +123,8 @@ public class Stages0005Tests : PlayerTest
 			"send Item_Frame Push Use_Item1", "tap Up_Picture_A", "show", Back)),
 			"St05_Curtain 0", "St05_Picture_A 0", "St05_Picture_B 0", "st05_item_picture_a 0", "St05_Picture 0");
 		Assert.False(Obj("St05_Picture_01").activeSelf || Obj("St05_Picture_02").activeSelf);
-		Assert.Equal("st05_item_picture", Obj("Use_Item_01").GetComponent<UISprite>().spriteName);
-		Assert.False(Obj("Use_Item_02").GetComponent<UISprite>().enabled);
+		Assert.Equal("st05_item_picture", Obj("Use_Item0").GetComponent<UISprite>().spriteName);
+		Assert.False(Obj("Use_Item1").GetComponent<UISprite>().enabled);
 		Shown(Play(L("tap St05_Input", "show", Keys("Input_Btn_0", "223333444444444"), "show", Back, "tap St05_Evidence", "show", Back, "show")),
 			"St05_Input 0", "St05_Input 4", "St05_Clear 0", "St05_Memory 0");
 		Assert.False(Obj("St05_Lock").activeSelf);
@@ -134,7 +143,7 @@ public class Stages0005Tests : PlayerTest
 	{
 		Start("St.01");
 		Shown(Play(L(Back, "tap St01_Input", Keys("Input_Btn_0", "11123334444444444"), "show")), "St01_Input 0");
-		Assert.True(Obj("Input_Sprt_04").GetComponent<Collider>().enabled);
+		Assert.True(Obj("Input_Btn_04").GetComponent<Collider>().enabled);
 
 		Start("St.03");
 		Shown(Play(L("tap St03_Stove", "tap St03_Up_Stove", Back, Look("Com04_Stove"), "tap St03_Input", Keys("St03_Input_0", "1111133332"))), "St03_Stove 0");
@@ -143,12 +152,12 @@ public class Stages0005Tests : PlayerTest
 		Start("St.04");
 		Assert.Contains("[sound] st00_ng", Play(L("tap St04_Input", Keys("St04_Input_0", "142322"))));
 		Assert.False(Obj("Gimmic_Blocker").activeSelf);
-		Assert.True(Obj("Input_Sprt_01").GetComponent<Collider>().enabled);
+		Assert.True(Obj("St04_Input_01").GetComponent<Collider>().enabled);
 		Shown(Play(L("show", Keys("St04_Input_0", "142321"), "show")), "St04_Input 0", "St04_Input 2");
 
 		Start("St.05");
 		Play(L(Look("St05_Picture_A"), Slot1, Slot1, "tap Up_Picture_A", "send Item_Frame Push Use_Item1", "tap Up_Picture_A"));
-		Assert.Equal("st05_item_picture_a", Obj("Use_Item_01").GetComponent<UISprite>().spriteName);
-		Assert.False(Obj("Use_Item_02").GetComponent<UISprite>().enabled);
+		Assert.Equal("st05_item_picture_a", Obj("Use_Item0").GetComponent<UISprite>().spriteName);
+		Assert.False(Obj("Use_Item1").GetComponent<UISprite>().enabled);
 	}
 }

@@ -95,7 +95,7 @@ public class Stages0610Tests : PlayerTest
 			"tap St09_Box", "show", "tap St09_Up_Box", "show");
 		Says(log, "St09_Bar 0", "St09_Vase 0", "St09_Lock 0", "St09_Book 0", "St09_Stove 0", "St09_Stove 6",
 			"St09_Key 0", "St09_Input 2", "St09_Box 0", "St09_Clear 0");
-		Assert.False(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
+		Assert.False(Obj("Use_Item0").GetComponent<UISprite>().enabled);
 		Cleared(9);
 	}
 
@@ -136,7 +136,7 @@ public class Stages0610Tests : PlayerTest
 		// Water before the book does nothing; the book alone gives no key; no key, no lock.
 		Begin("St.09");
 		Play("tap St09_Bar", Back, "tap St09_Vase", Use(1), "tap St09_Hold", Back, "tap St09_Book", Back, "tap St09_Stove", Use(1), "tap St09_Up_Stove");
-		Assert.True(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
+		Assert.True(Obj("Use_Item0").GetComponent<UISprite>().enabled);
 		log = Run("show", Use(2), "tap St09_Up_Stove", "show", "tap St09_Up_Stove", "show", Back, "tap St09_Lock", "show");
 		Says(log, "St09_Book 0", "St09_Stove 0", "St09_Stove 2", "St09_Input 0");
 		Assert.DoesNotContain("St09_Key 0", log);

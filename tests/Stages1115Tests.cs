@@ -11,7 +11,7 @@ public class Stages1115Tests : PlayerTest
 
 	static bool Hit(GameObject go) { return go.GetComponent<Collider>().enabled; }
 
-	static string Slot(int n) { UISprite s = Obj("Use_Item_0" + n).GetComponent<UISprite>(); return s.enabled ? s.spriteName : null; }
+	static string Slot(int n) { UISprite s = Obj("Use_Item" + (n - 1)).GetComponent<UISprite>(); return s.enabled ? s.spriteName : null; }
 
 	/// <summary>The close button runs StageClear; the clear button fades and saves the progress.</summary>
 	void Cleared(int stage)
@@ -83,11 +83,11 @@ public class Stages1115Tests : PlayerTest
 		Assert.Equal("St13_Book 0", Said);
 		Play(Back, "tap St13_Input");
 		Assert.Equal("St13_Input 0", Said);
-		SpriteRenderer wheel = Obj("Input_Sprt_05").GetComponent<SpriteRenderer>();
+		SpriteRenderer wheel = Obj("Input_Btn_05").GetComponent<SpriteRenderer>();
 		Play(Dials(0, 0, 0, 0, 9));
-		Assert.Equal("Input_Sprt_05_9", wheel.sprite.name);
+		Assert.Equal("Input_Btn_05_9", wheel.sprite.name);
 		Play(Dials(0, 0, 0, 0, 1));
-		Assert.Equal("Input_Sprt_05_0", wheel.sprite.name);
+		Assert.Equal("Input_Btn_05_0", wheel.sprite.name);
 		Play(Dials(3, 5, 2, 2, 8));
 		Assert.Equal("St13_Input 4", Said);
 		Assert.False(Obj("St13_Lock").activeSelf);

@@ -54,7 +54,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St16_Input", "St16_Input 0");
 		Play(Dials(9, 2, 1));
 		Assert.Equal("St16_Input 4", Said);
-		Assert.Equal("Input_Sprt_01_9", Obj("Input_Sprt_01").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("Input_Btn_01_9", Obj("Input_Btn_01").GetComponent<SpriteRenderer>().sprite.name);
 		Play(Back, "tap St16_Box");
 		Evidence(16);
 		Saved(16);
@@ -84,9 +84,9 @@ public class Stages1620Tests : PlayerTest
 		Assert.False(Obj("St18_Open").activeSelf || Obj("St18_Open_Dummy").activeSelf);
 		Says("Com03_Clock", "Com03_Clock 0");
 		Play(Back, "send Item_Frame Push Use_Item0", "tap St18_Stool_Use");
-		Assert.False(Obj("Use_Item_01").GetComponent<UISprite>().enabled);
+		Assert.False(Obj("Use_Item0").GetComponent<UISprite>().enabled);
 		Says("St18_Pin", "St18_Pin 0");
-		Assert.Equal(4, Enumerable.Range(1, 5).Count(i => Obj("Use_Item_0" + i).GetComponent<UISprite>().spriteName == "st18_item_pin"));
+		Assert.Equal(4, Enumerable.Range(1, 5).Count(i => Obj("Use_Item" + (i - 1)).GetComponent<UISprite>().spriteName == "st18_item_pin"));
 		Says("St18_Box", "St18_Box 0");
 		Says("St18_Input", "St18_Input 0");
 		Play(Pins(5, 8, 10, 16));
@@ -156,7 +156,7 @@ public class Stages1620Tests : PlayerTest
 		Play(Back, "tap St16_Input");
 		Play(Dials(9, 2));
 		Assert.DoesNotContain("St16_Box", Play("tap St16_Box"));
-		Assert.True(Obj("Input_Sprt_01").GetComponent<BoxCollider>().enabled);
+		Assert.True(Obj("Input_Btn_01").GetComponent<BoxCollider>().enabled);
 
 		Load("St.18");
 		Says("St18_Pin", "St18_Pin 2");
@@ -165,12 +165,12 @@ public class Stages1620Tests : PlayerTest
 		Says("St18_Input", "St18_Input 0");
 		Play("tap Input_Btn_05");
 		Assert.Equal("St18_Input 6", Said);
-		Assert.True(Obj("Input_Sprt_05").GetComponent<BoxCollider>().enabled);
+		Assert.True(Obj("Input_Btn_05").GetComponent<BoxCollider>().enabled);
 		Play(Back, "send Item_Frame Push Use_Item0", "tap St18_Pin", "tap St18_Pin", "tap St18_Input");
 		Assert.Contains("[sound] st00_ng", Play(Pins(1, 2, 3, 4)));
 		Assert.Equal("St18_Input 0", Said);
-		Assert.All(new[] { 1, 3, 4, 5 }, i => Assert.True(Obj("Use_Item_0" + i).GetComponent<UISprite>().enabled));
-		Assert.True(Obj("Input_Sprt_01").GetComponent<BoxCollider>().enabled && !Obj("Gimmic_Blocker").activeSelf);
+		Assert.All(new[] { 1, 3, 4, 5 }, i => Assert.True(Obj("Use_Item" + (i - 1)).GetComponent<UISprite>().enabled));
+		Assert.True(Obj("Input_Btn_01").GetComponent<BoxCollider>().enabled && !Obj("Gimmic_Blocker").activeSelf);
 
 		Load("St.20");
 		Play(Back, "tap St20_Use_Spring", "tap St20_Up_Gear");

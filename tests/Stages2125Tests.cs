@@ -15,7 +15,7 @@ public class Stages2125Tests : PlayerTest
 	/// <summary>The item an inventory slot shows, "" when empty.</summary>
 	static string Slot(int n)
 	{
-		UISprite s = Obj("Use_Item_0" + n).GetComponent<UISprite>();
+		UISprite s = Obj("Use_Item" + (n - 1)).GetComponent<UISprite>();
 		return s.enabled ? s.spriteName : "";
 	}
 
@@ -61,7 +61,7 @@ public class Stages2125Tests : PlayerTest
 		Start("St.22");
 		Run("tap St22_Picture", "tap Input_Btn_01*2", "tap Input_Btn_02", "tap Input_Btn_03*2", "tap Input_Btn_04*3");
 		Assert.Equal("St22_Input 4", Said);
-		Assert.Equal("Input_Sprt_04_3", Obj("Input_Sprt_04").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("Input_Btn_04_3", Obj("Input_Btn_04").GetComponent<SpriteRenderer>().sprite.name);
 		Run(Back, "tap St22_Match", Back, "tap St22_Rouge", Back, "tap St22_Mosquitocoil", Back, "tap St22_Bug");
 		Assert.Equal("St22_Bug 0", Said);
 		Assert.Equal(new[] { "st03_item_match", "st22_item_rouge", "st22_item_mosquitocoil" }, new[] { Slot(1), Slot(2), Slot(3) });

@@ -140,10 +140,8 @@ namespace Player
 						continue;
 					}
 					Component c = go.GetComponent(type) ?? go.AddComponent(type);
-					Scenes.Link = true;
 					Scenes.Fill(c, Runtime.SceneName);
 					if (Scenes.artSizes.TryGetValue(type, out float size)) go.GetComponent<BoxCollider>().size = new Vector3(size, size, 1);
-					Scenes.Link = false;
 				}
 			});
 		}

@@ -21,7 +21,18 @@ namespace Player
 			{ "use_item", 5 }, { "use_focus", 5 }, { "screen_set", 8 }, { "name_frame", 2 }, { "name_label", 2 },
 			{ "btn_move", 2 }, { "StageBtn", 25 }, { "StageClear", 25 }, { "page", 5 }, { "sc02_flip", 2 },
 			{ "sc05_flip", 2 }, { "sprite", 10 }, { "bgm_list", 2 }, { "se_list", 2 }, { "dummys", 2 },
-			{ "st08_key", 5 }, { "st10_switch", 16 },
+			{ "st08_key", 5 }, { "st10_switch", 16 }, { "st21_input", 3 }, { "st21_time", 3 }, { "st21_Pic_Btn", 2 },
+		};
+
+		/// <summary>
+		/// Array elements named as the scripts parse them from taps ({0} the index, {1} the number from 1),
+		/// by "Script.field" or by field; any other element is named after its field.
+		/// </summary>
+		static readonly Dictionary<string, string> elementNames = new Dictionary<string, string>
+		{
+			{ "input_sprt", "Input_Btn_{1:00}" }, { "st10_switch", "Input_Btn_{1:00}" }, { "ManagerSt04.input_sprt", "St04_Input_{1:00}" },
+			{ "ManagerSt23.input_sprt", "Input_Coin_{1:00}" }, { "st08_key", "St08_Piano_{1:00}" }, { "rock_sprt", "St24_Rock_{1:00}" },
+			{ "use_item", "Use_Item{0}" },
 		};
 
 		/// <summary>Scripts that an object filled for a field carries besides the placeholder's own.</summary>
@@ -66,9 +77,6 @@ namespace Player
 		{
 			{ "Se_List_01_Clip", "ドアが開く音" },
 		};
-
-		/// <summary>While the player's `new` fills a script, a GameObject field takes the scene's object of its name, as the editor links it.</summary>
-		public static bool Link;
 
 		/// <summary>What every placeholder carries besides its collider and sprite renderer.</summary>
 		static readonly Type[] art = { typeof(Collider2D), typeof(UISprite), typeof(UILabel), typeof(UI2DSprite), typeof(UIAnchor), typeof(tk2dSprite), typeof(SpriteManager) };
@@ -146,7 +154,7 @@ namespace Player
 			GameObject up = new GameObject("UpScreen");
 			string st = scene.StartsWith("St.") ? "St" + scene.Substring(3) + "_" : "-";
 			IEnumerable<string> shown = new[] { "Text_Up", "TextUp", st + "Evidence" }
-				.Concat(Table("stage", scene).data.Select(d => d.name).Where(n => n.StartsWith(st)))
+				.Concat(Table("stage", scene).data.Select(d => d.name))
 				.Concat(closeUps.TryGetValue(scene, out string[] more) ? more : new string[0]);
 			foreach (string name in shown.Distinct())
 			{
@@ -235,9 +243,10 @@ namespace Player
 				{
 					if (value != null && ((Array)value).Length > 0) continue;
 					Array array = Array.CreateInstance(ft.GetElementType(), Length(f, target));
+					string pattern = elementNames.TryGetValue(owner.GetType().Name + "." + f.Name, out string named) || elementNames.TryGetValue(f.Name, out named) ? named : name + "_{1:00}";
 					for (int i = 0; i < array.Length; i++)
 					{
-						string element = ft.GetElementType() == typeof(Sprite) ? owner.name + "_" + i : name + "_" + (i + 1).ToString("00");
+						string element = ft.GetElementType() == typeof(Sprite) ? owner.name + "_" + i : string.Format(pattern, i, i + 1);
 						array.SetValue(Make(ft.GetElementType(), element, owner, scene, null), i);
 					}
 					f.SetValue(target, array);
@@ -257,7 +266,7 @@ namespace Player
 
 		static object Make(Type type, string name, Component owner, string scene, string field)
 		{
-			if (type == typeof(GameObject)) return Extra((Link ? Find(name) : null) ?? Placeholder(name), field, scene);
+			if (type == typeof(GameObject)) return Extra(Find(name) ?? Placeholder(name), field, scene);
 			if (type == typeof(SerifuSetting)) return Table(name.ToLower(), scene);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
