@@ -106,11 +106,11 @@ public class Stages0005Tests : PlayerTest
 	{
 		Start("St.04");
 		Shown(Play(L("tap St04_Black", "show", Back, "tap St04_Curtain_Left", Look("Com07_Mirror"), Look("Com01_Chair"), Look("Com03_Recorder"),
-			Look("Com02_Phone"), Look("Com08_Table"), Look("St04_Box"), "tap St04_Input", "show", Keys("St04_Input_0", "142321"), "show", Back)),
-			"St04_Curtain 0", "St04_Mirror 0", "St02_Hint_01 0", "St02_Hint_02 0", "St02_Hint_03 0", "St02_Hint_04 0", "St04_Box 0", "St04_Input 0", "St04_Input 2");
+			Look("Com02_Phone"), Look("Com08_Table"), "tap St04_Input", "show", Keys("St04_Input_0", "142321"), "show", Back)),
+			"St04_Curtain 0", "St04_Mirror 0", "St02_Hint_01 0", "St02_Hint_02 0", "St02_Hint_03 0", "St02_Hint_04 0", "St04_Input 0", "St04_Input 2");
 		Assert.False(Obj("St04_Black").activeSelf || Obj("St04_Close_Obj_01").activeSelf);
 		Assert.True(Obj("St04_Open_Obj_01").activeSelf);
-		Shown(Play("tap St04_Box", "tap St04_Up_Box", "show", Back), "St04_Clear 0");
+		Shown(Play("tap St04_Box", "show", "tap St04_Up_Box", "show", Back), "St04_Box 0", "St04_Clear 0");
 		Clears(4);
 	}
 
@@ -144,6 +144,7 @@ public class Stages0005Tests : PlayerTest
 		Start("St.01");
 		Shown(Play(L(Back, "tap St01_Input", Keys("Input_Btn_0", "11123334444444444"), "show")), "St01_Input 0");
 		Assert.True(Obj("Input_Btn_04").GetComponent<Collider>().enabled);
+		Assert.DoesNotContain("Tool_Serifu_Label: St01_Box 0", Play("tap St01_Box", "show"));
 
 		Start("St.03");
 		Shown(Play(L("tap St03_Stove", "tap St03_Up_Stove", Back, Look("Com04_Stove"), "tap St03_Input", Keys("St03_Input_0", "1111133332"))), "St03_Stove 0");

@@ -158,7 +158,7 @@ public class Stages1115Tests : PlayerTest
 		Cleared(15);
 	}
 
-	/// <summary>An item used before it is held, and wrong codes, change nothing.</summary>
+	/// <summary>An item used before it is held, the needle slot before the record, and wrong codes change nothing.</summary>
 	[Fact]
 	public void ItemsNotHeldAndWrongCodesOpenNothing()
 	{
@@ -167,9 +167,9 @@ public class Stages1115Tests : PlayerTest
 		Play(Back, "tap St11_Recorder", "tap St11_Handle_Dummy");
 		Assert.Equal("St11_Handle_Dummy 2", Said);
 		Play("tap St11_Niddle_Dummy");
-		Assert.Equal("St11_Niddle_Dummy 2", Said);
+		Assert.Equal("St11_Handle_Dummy 2", Said);
 		Assert.True(Hit(st11.st11_handle_dummy) && st11.st11_record_01.activeSelf && !st11.st11_record_02.activeSelf);
-		Play(Back, Back, Back, "tap St11_Input");
+		Play(Back, Back, "tap St11_Input");
 		Play(Dials(4, 3, 1));
 		Assert.Equal("St11_Input 0", Said);
 		Assert.True(Hit(st11.st11_input));

@@ -64,12 +64,12 @@ public class Stages1620Tests : PlayerTest
 	public void St17BoxMemoDialsUpBox()
 	{
 		Load("St.17");
-		Says("St17_Box", "St17_Box 0");
 		Says("St17_Memo", "St17_Memo 0");
 		Says("St17_Input", "St17_Input 0");
 		Play(Dials(6, 8));
 		Assert.Equal("St17_Input 4", Said);
-		Play(Back, "tap St17_Box", "tap St17_Up_Box");
+		Says("St17_Box", "St17_Box 0");
+		Play("tap St17_Up_Box");
 		Evidence(17);
 		Saved(17);
 	}
@@ -87,11 +87,11 @@ public class Stages1620Tests : PlayerTest
 		Assert.False(Obj("Use_Item0").GetComponent<UISprite>().enabled);
 		Says("St18_Pin", "St18_Pin 0");
 		Assert.Equal(4, Enumerable.Range(1, 5).Count(i => Obj("Use_Item" + (i - 1)).GetComponent<UISprite>().spriteName == "st18_item_pin"));
-		Says("St18_Box", "St18_Box 0");
 		Says("St18_Input", "St18_Input 0");
 		Play(Pins(5, 8, 10, 16));
 		Assert.Equal("St18_Input 4", Said);
-		Play(Back, "tap St18_Box", "tap St18_Up_Box");
+		Says("St18_Box", "St18_Box 0");
+		Play("tap St18_Up_Box");
 		Evidence(18);
 		Saved(18);
 	}
@@ -104,11 +104,11 @@ public class Stages1620Tests : PlayerTest
 		Says("St19_Stamp_01", "St19_Stamp_01 0");
 		Says("St19_Stamp_02", "St19_Stamp_02 0");
 		Says("St19_Stamp_03", "St19_Stamp_03 0");
-		Says("St19_Box", "St19_Box 0");
 		Says("St19_Input", "St19_Input 0");
 		Play(Dials(1, 8, 6, 5));
 		Assert.Equal("St01_Input 4", Said);
-		Play(Back, "tap St19_Box", "tap St19_Up_Box");
+		Says("St19_Box", "St19_Box 0");
+		Play("tap St19_Up_Box");
 		Evidence(19);
 		Saved(19);
 	}
@@ -132,12 +132,13 @@ public class Stages1620Tests : PlayerTest
 		Play("send Item_Frame Push Use_Item1", "tap St20_Up_Gear");
 		Assert.Equal("St20_Up_Gear 0", Said);
 		Assert.True(Obj("St20_Up_Glass").activeSelf);
-		Says("St20_Box", "St20_Box 0");
+		Play(Back);
 		Assert.False(Obj("St20_Up_Glass").activeSelf);
 		Says("St20_Lock", "St20_Input 0");
 		Play(Dials(3, 3, 4));
 		Assert.Equal("St20_Input 4", Said);
-		Play(Back, "tap St20_Box", "tap St20_Up_Box");
+		Says("St20_Box", "St20_Box 0");
+		Play("tap St20_Up_Box");
 		Evidence(20);
 		Play(Back);
 		Assert.False(Obj("Tool_Top").activeSelf);

@@ -35,6 +35,9 @@ namespace Player
 			{ "use_item", "Use_Item{0}" },
 		};
 
+		/// <summary>Fields whose object the scene names otherwise than the field (the name its tap reads).</summary>
+		static readonly Dictionary<string, string> objectNames = new Dictionary<string, string> { { "st11_needle_dummy", "St11_Niddle_Dummy" } };
+
 		/// <summary>Scripts that an object filled for a field carries besides the placeholder's own.</summary>
 		static readonly Dictionary<string, Type[]> fieldComponents = new Dictionary<string, Type[]>
 		{
@@ -53,11 +56,31 @@ namespace Player
 			"Woman_Chara_Body", "Villian_Chara_Body", "Maid_Chara_Body", "Hint_Chara_Body",
 			"Commons_Sc02_Flip_01", "Commons_Sc05_Flip_01", "Event_Base", "Result", "Result_Btn", "Result_Text",
 			"Screen_Set_02", "Screen_Set_03", "Screen_Set_04", "Screen_Set_05", "Screen_Set_06", "Screen_Set_07", "Screen_Set_08",
-			"St11_Record_02", "St15_Evidences", "St20_Up_Glass", "St20_Toy_Dummy2",
+			"St03_Open", "St03_Hint", "St04_Open_Obj_01", "St04_Open_Obj_02", "St04_Open_Obj_03", "St04_Open_Obj_04",
+			"St05_Picture_02", "St05_Memory", "St07_Hole", "St08_Hint_Film", "St08_Memo", "St09_Shine", "St09_Stove_Dummy",
+			"St10_Evidences", "St10_Memory", "St11_Record_02", "St12_Handkerchief_B", "St15_Evidences", "St15_Memory",
+			"St20_Up_Glass", "St20_Toy_Dummy2", "St20_Memory", "St21_Open", "St21_On_Dummy", "Bottom_01", "Bottom_02",
+			"St22_Evidence", "St22_Pink", "St22_Mos_Dummy", "St22_Mos_Smoke", "St22_Mos_Ash", "St24_Mark", "St24_Crystal_On",
+			"St24_Whisky_In", "St25_Stand", "St25_Stand_Dummy", "St25_Stand_Sleep", "St25_Stand_Sleep_Dummy", "St25_Hide_Hole",
 		};
 
 		/// <summary>The objects of a stage that take no tap until a script turns their collider on (a box a code opens).</summary>
-		static readonly string[] stageLocked = { "St16_Box" };
+		static readonly string[] stageLocked =
+		{
+			"St01_Box", "St02_Box", "St04_Box", "St05_Close", "St06_Close", "St08_Box", "St09_Box", "St10_Close", "St11_Box",
+			"St11_Up_Recorder", "St11_Niddle_Dummy", "St13_Close", "St14_Box", "St15_Box", "St16_Box", "St17_Box", "St18_Box",
+			"St19_Box", "St20_Box", "Com03_Table", "St23_Box", "St24_Box", "St25_Box", "St25_Up_Picture",
+		};
+
+		/// <summary>
+		/// The objects of a stage whose art shows only once a script turns their renderer on (a part set
+		/// in place, a pressed key); "St.NN/" keeps a name to that stage.
+		/// </summary>
+		static readonly string[] stageUnseen = new[]
+		{
+			"St09_Stove", "St11_Handle_Dummy", "St11_Record_01", "St11_Niddle_Dummy", "St18_Stool_Use", "St22_Rip", "St25_Hole_Goat",
+			"Ending_Evidence", "Input_Coin_01", "Input_Coin_02", "Input_Coin_03",
+		}.Concat(Numbered("St08_Piano", 5)).Concat(Numbered("St.18/Input_Btn", 16)).ToArray();
 
 		/// <summary>
 		/// Close-ups a stage's scene holds under UpScreen besides Text_Up, its evidence and one for each
@@ -134,8 +157,16 @@ namespace Player
 			if (typeof(GameManager).IsAssignableFrom(script)) Find("ClearObj").transform.SetParent(main.transform, false);
 			Fill(main, scene);
 			if (scene == "Sys.StageSelect") Hide(new[] { "Btn_Back" }.Concat(Numbered("StageBtn", 25)).Concat(Numbered("StageClear", 25)).Concat(Numbered("Page", 5).Skip(1)));
-			if (typeof(GameManager).IsAssignableFrom(script)) Hide(stageHidden);
-			foreach (GameObject go in stageLocked.Select(Find).Where(go => go != null)) go.GetComponent<BoxCollider>().enabled = false;
+			if (!typeof(GameManager).IsAssignableFrom(script)) return;
+			foreach (GameObject go in Held(stageHidden, scene)) go.SetActive(false);
+			foreach (GameObject go in Held(stageLocked, scene)) go.GetComponent<BoxCollider>().enabled = false;
+			foreach (GameObject go in Held(stageUnseen, scene)) go.GetComponent<SpriteRenderer>().enabled = false;
+		}
+
+		/// <summary>The scene's objects of a list's names: those of every stage and those kept to this one.</summary>
+		static IEnumerable<GameObject> Held(string[] names, string scene)
+		{
+			return names.Where(n => !n.Contains('/') || n.StartsWith(scene + "/")).Select(n => Find(n.Substring(n.IndexOf('/') + 1))).Where(go => go != null);
 		}
 
 		/// <summary>The objects every GameManager scene holds, found by name by the scripts.</summary>
@@ -233,7 +264,7 @@ namespace Player
 			foreach (FieldInfo f in SerializedFields(type))
 			{
 				object value = f.GetValue(target);
-				string name = TitleCase(prefix + f.Name);
+				string name = objectNames.TryGetValue(f.Name, out string given) ? given : TitleCase(prefix + f.Name);
 				Type ft = f.FieldType;
 				if (ft == typeof(string))
 				{
