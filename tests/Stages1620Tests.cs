@@ -24,6 +24,14 @@ public class Stages1620Tests : PlayerTest
 		Assert.Equal("St" + n + "_Clear 0", Said);
 	}
 
+	/// <summary>The box that the code unlocked says its line; the box inside gives the evidence.</summary>
+	void BoxGivesEvidence(int n)
+	{
+		Says("St" + n + "_Box", "St" + n + "_Box 0");
+		Play("tap St" + n + "_Up_Box");
+		Evidence(n);
+	}
+
 	/// <summary>The close button runs StageClear; the clear screen's button fades and saves.</summary>
 	void Saved(int n)
 	{
@@ -68,9 +76,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St17_Input", "St17_Input 0");
 		Play(Dials(6, 8));
 		Assert.Equal("St17_Input 4", Said);
-		Says("St17_Box", "St17_Box 0");
-		Play("tap St17_Up_Box");
-		Evidence(17);
+		BoxGivesEvidence(17);
 		Saved(17);
 	}
 
@@ -90,9 +96,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St18_Input", "St18_Input 0");
 		Play(Pins(5, 8, 10, 16));
 		Assert.Equal("St18_Input 4", Said);
-		Says("St18_Box", "St18_Box 0");
-		Play("tap St18_Up_Box");
-		Evidence(18);
+		BoxGivesEvidence(18);
 		Saved(18);
 	}
 
@@ -107,9 +111,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St19_Input", "St19_Input 0");
 		Play(Dials(1, 8, 6, 5));
 		Assert.Equal("St01_Input 4", Said);
-		Says("St19_Box", "St19_Box 0");
-		Play("tap St19_Up_Box");
-		Evidence(19);
+		BoxGivesEvidence(19);
 		Saved(19);
 	}
 
@@ -137,9 +139,7 @@ public class Stages1620Tests : PlayerTest
 		Says("St20_Lock", "St20_Input 0");
 		Play(Dials(3, 3, 4));
 		Assert.Equal("St20_Input 4", Said);
-		Says("St20_Box", "St20_Box 0");
-		Play("tap St20_Up_Box");
-		Evidence(20);
+		BoxGivesEvidence(20);
 		Play(Back);
 		Assert.False(Obj("Tool_Top").activeSelf);
 		Assert.Equal("St20_Memory 0", Said);

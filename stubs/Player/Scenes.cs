@@ -156,15 +156,15 @@ namespace Player
 			Component main = new GameObject("Manager").AddComponent(script);
 			if (typeof(GameManager).IsAssignableFrom(script)) Find("ClearObj").transform.SetParent(main.transform, false);
 			Fill(main, scene);
-			if (scene == "Sys.StageSelect") Hide(new[] { "Btn_Back" }.Concat(Numbered("StageBtn", 25)).Concat(Numbered("StageClear", 25)).Concat(Numbered("Page", 5).Skip(1)));
+			if (scene == "Sys.StageSelect") Hide(new[] { "Btn_Back" }.Concat(Numbered("StageBtn", 25)).Concat(Numbered("StageClear", 25)).Concat(Numbered("Page", 5).Skip(1)), scene);
 			if (!typeof(GameManager).IsAssignableFrom(script)) return;
-			foreach (GameObject go in Held(stageHidden, scene)) go.SetActive(false);
+			Hide(stageHidden, scene);
 			foreach (GameObject go in Held(stageLocked, scene)) go.GetComponent<BoxCollider>().enabled = false;
 			foreach (GameObject go in Held(stageUnseen, scene)) go.GetComponent<SpriteRenderer>().enabled = false;
 		}
 
 		/// <summary>The scene's objects of a list's names: those of every stage and those kept to this one.</summary>
-		static IEnumerable<GameObject> Held(string[] names, string scene)
+		static IEnumerable<GameObject> Held(IEnumerable<string> names, string scene)
 		{
 			return names.Where(n => !n.Contains('/') || n.StartsWith(scene + "/")).Select(n => Find(n.Substring(n.IndexOf('/') + 1))).Where(go => go != null);
 		}
@@ -215,9 +215,9 @@ namespace Player
 			return Enumerable.Range(1, count).Select(i => name + "_" + i.ToString("00"));
 		}
 
-		static void Hide(IEnumerable<string> names)
+		static void Hide(IEnumerable<string> names, string scene)
 		{
-			foreach (string name in names) Find(name)?.SetActive(false);
+			foreach (GameObject go in Held(names, scene)) go.SetActive(false);
 		}
 
 		/// <summary>Any object of the scene by name, inactive ones included; an active one first.</summary>
