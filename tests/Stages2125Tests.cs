@@ -125,7 +125,7 @@ public class Stages2125Tests : PlayerTest
 		Run("tap St25_Memo_01", Back, "tap St25_Memo_02", Back, "tap St25_Input", "tap Input_Btn_01*2", "tap Input_Btn_02",
 			"tap Input_Btn_03*2", "tap Input_Btn_04*3");
 		Assert.Equal("St25_Input 4", Said);
-		Run(Back, "tap St25_Sleep", Back, "tap St25_Goat", Back, "tap Com08_Table");
+		Run(Back, "tap St25_Hole", "tap St25_Up_Hole", Back, "tap St25_Sleep", Back, "tap St25_Goat", Back, "tap Com08_Table");
 		Assert.Equal("St25_Table 0", Said);
 		Run(Back, "tap St25_Table", Use(3), "tap St25_Up_Stand");
 		Assert.Equal("St25_Table 6", Said);

@@ -36,7 +36,7 @@ namespace Player
 		};
 
 		/// <summary>Fields whose object the scene names otherwise than the field (the name its tap reads).</summary>
-		static readonly Dictionary<string, string> objectNames = new Dictionary<string, string> { { "st11_needle_dummy", "St11_Niddle_Dummy" } };
+		static readonly Dictionary<string, string> objectNames = new Dictionary<string, string> { { "st11_needle_dummy", "St11_Niddle_Dummy" }, { "st25_hole", "St25_Open" } };
 
 		/// <summary>Scripts that an object filled for a field carries besides the placeholder's own.</summary>
 		static readonly Dictionary<string, Type[]> fieldComponents = new Dictionary<string, Type[]>
@@ -62,6 +62,7 @@ namespace Player
 			"St20_Up_Glass", "St20_Toy_Dummy2", "St20_Memory", "St21_Open", "St21_On_Dummy", "Bottom_01", "Bottom_02",
 			"St22_Evidence", "St22_Pink", "St22_Mos_Dummy", "St22_Mos_Smoke", "St22_Mos_Ash", "St24_Mark", "St24_Crystal_On",
 			"St24_Whisky_In", "St25_Stand", "St25_Stand_Dummy", "St25_Stand_Sleep", "St25_Stand_Sleep_Dummy", "St25_Hide_Hole",
+			"St25_Open",
 		};
 
 		/// <summary>The objects of a stage that take no tap until a script turns their collider on (a box a code opens).</summary>
