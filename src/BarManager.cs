@@ -67,7 +67,7 @@ public class BarManager : MonoBehaviour {
 			AdWebViewIcon.SendMessage ("AdcpcDisp");
 			break;
 		case 2:
-            BottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, BottomPos_y, 0));
+            BottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, Camera.main.WorldToScreenPoint (new Vector3 (0, BottomPos_y, 0)).y, 0));
 			BottomBar.transform.position = new Vector3 (BottomPos.x, BottomPos.y+tool_margin, BottomBar.transform.position.z);	
 
 			AdViewBottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, 0, 0));
@@ -77,7 +77,7 @@ public class BarManager : MonoBehaviour {
 			AdWebViewIcon.SendMessage ("AdcpcDisp");
 			break;
 		case 3:
-			BottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, BottomPos_y, 0));
+			BottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, Camera.main.WorldToScreenPoint (new Vector3 (0, BottomPos_y, 0)).y, 0));
 			BottomBar.transform.position = new Vector3 (BottomPos.x, BottomPos.y+tool_margin, BottomBar.transform.position.z);	
 			
 			AdViewTop_pos_z = AdViewTop.transform.position.z;

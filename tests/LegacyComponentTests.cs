@@ -29,6 +29,7 @@ public class LegacyComponentTests : PlayerTest
 		Assert.Contains("[ad] AdViewBottom DispStart", lines);
 		Assert.Contains("[ad] AdWebViewIcon AdcpcDisp", lines);
 		Assert.Contains("[ad] Toolarea AdAreaGet 100.5", lines);
+		Assert.Equal(100.5f, Y("BottomBar"), 3);
 		Assert.DoesNotContain("[ad] AdViewTop DispStart", lines);
 		Assert.Equal(-5.68f, Y("AdViewBottom"), 3);
 		Assert.Equal(new[] { "[ad] AdViewBottom VisibilityOff" }, Play("send Bar AdOff"));
