@@ -125,7 +125,7 @@ public class ManagerSt04 : GameManager
         input_sprt[num].GetComponent<SpriteRenderer>().color = new Color(128f / 255f, 128f / 255f, 128f / 255f);
         yield return new WaitForSeconds(0.1f);
         input_sprt[num].GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f);
-        if (input_cnt == 6)
+        if (input_cnt >= 6)
         {
             StartCoroutine(InputCheck());
         }

@@ -154,6 +154,11 @@ public class Stages0005Tests : PlayerTest
 		Assert.Contains("[sound] st00_ng", Play(L("tap St04_Input", Keys("St04_Input_0", "142322"))));
 		Assert.False(Obj("Gimmic_Blocker").activeSelf);
 		Assert.True(Obj("St04_Input_01").GetComponent<Collider>().enabled);
+		// A seventh key within the sixth's flash: the seven are judged wrong and the keys take a code afresh.
+		Play(L(Keys("St04_Input_0", "14232")));
+		Obj("Manager").SendMessage("Gimmic", "St04_Input_01");
+		Obj("Manager").SendMessage("Gimmic", "St04_Input_01");
+		Assert.Contains("[sound] st00_ng", Play("wait 2"));
 		Shown(Play(L("show", Keys("St04_Input_0", "142321"), "show")), "St04_Input 0", "St04_Input 2");
 
 		Start("St.05");
