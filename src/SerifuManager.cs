@@ -202,7 +202,7 @@ public class SerifuManager : MonoBehaviour
 
 		// Hint lines go to the hint label and advance hint_cnt; Event lines show nothing and
 		// advance no counter.
-		if(data.param[num].chara == SerifuSetting.Character.hint_smile)
+		if(data.param[num].chara == SerifuSetting.Character.hint_smile || data.param[num].chara == SerifuSetting.Character.hint_star || data.param[num].chara == SerifuSetting.Character.hint_think)
 		{
 			string chara = data.param[num].chara.ToString();
 			string pos = data.param[num].pos.ToString();
