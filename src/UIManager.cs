@@ -181,9 +181,6 @@ public class UIManager : MonoBehaviour {
      * ヒントメニューを表示する
      ****************************************************/
     public void HintOn(string name) {
-        // The line collider stays off during the hint and comes back one second after HintOff.
-        line_collider.enabled = false;
-
         // しあわせ
         if (name == "Btn_Hint_01") {
             // This button costs nothing and needs no purchase flag.
@@ -256,6 +253,9 @@ public class UIManager : MonoBehaviour {
         // 20.
         SerifuManager   serifu      = GameManager.manager.serifu;
         TweenAlpha      hint_tween  = GameManager.manager.character.hint.chara_body.GetComponent<TweenAlpha>();
+
+        // The line collider stays off during the hint and comes back one second after HintOff.
+        line_collider.enabled = false;
 
         hint_obj.SetActive(true);
         hint_tween.PlayForward();
