@@ -114,7 +114,8 @@ public class UpscreenManager : MonoBehaviour {
         GimmicHide(back);
         // This must follow GimmicHide, which clears now_up.
         now_up = show;
-        multi_up[state] = show;
+        prev_up = show;
+        multi_up[state - 1] = show;
         GimmicShow(show);
     }
 

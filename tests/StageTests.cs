@@ -50,6 +50,14 @@ public class StageTests : PlayerTest
 		Assert.True(On("Tool_Move"));
 		Assert.False(On("Tool_Btn_Close") || On("Tool_Serifu_Frame"));
 		Assert.Equal(0, GameManager.manager.upscreen.state);
+
+		// No script calls Change yet: it swaps the shown level, so the next level hides it and back brings it again.
+		Play(Ui + "set_close_mode False", "tap St01_Picture", "tap St01_Input");
+		GameManager.manager.upscreen.Change("St01_Box");
+		GameManager.manager.upscreen.Show("St01_Clear");
+		Assert.True(Up("St01_Clear") && !Up("St01_Box") && !Up("St01_Input"));
+		Play(Ui + "PreBackBtn");
+		Assert.True(Up("St01_Box") && !Up("St01_Clear"));
 	}
 
 	[Fact]
@@ -149,6 +157,7 @@ public class StageTests : PlayerTest
 		Start("St.01");
 		Play(Ui + "PreMenuOpen", Ui + "PreHintOpen Btn_Hint_03");
 		Assert.False(On("Hint_Obj") || On("Hint_Frame"));
+		Assert.True(Line());
 		Assert.Equal(1, PlayerPrefs.GetInt("Point"));
 		Assert.False(PlayerPrefs.HasKey("Answer_St1"));
 		PlayerPrefs.SetInt("Point", 0);
