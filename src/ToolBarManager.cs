@@ -13,6 +13,7 @@ public class ToolBarManager : MonoBehaviour
 		int PixelPos = PlayerPrefs.GetInt("toolpos",0);
 		int CursorPos = PlayerPrefs.GetInt("cursorpos",0);
 	
+		BottomToolbar = GameObject.Find("BottomToolbar");
 		FooterBannerBase = GameObject.Find("FooterBannerBase");
 		HeaderBannerBase = GameObject.Find("HeaderBannerBase");
 
