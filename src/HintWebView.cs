@@ -103,7 +103,7 @@ public class HintWebView : MonoBehaviour
 					Debug.Log (url);
 					try {
 						isinit = true;
-						webviewobj.SetMargins (0, 100, 0, 0);
+						webviewobj.SetMargins (0, top, 0, 0);
 
 					} catch (Exception er) {
 						String val = PublicMethod.StringBuild ("HintWebView---->Init SetMargins Err!!\n", er.Message);
