@@ -56,7 +56,7 @@ public class BarManager : MonoBehaviour {
 		case 1:
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
 			// The view is centred at the top of the screen and keeps its own z.
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint ((Vector2)new Vector2(Screen.width*0.5f, Screen.height));
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint (new Vector2(Screen.width*0.5f, Screen.height));
 			AdViewTop.transform.position = new Vector3 (AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 			
 			BottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, 0, 0));
@@ -81,7 +81,7 @@ public class BarManager : MonoBehaviour {
 			BottomBar.transform.position = new Vector3 (BottomPos.x, BottomPos.y+tool_margin, BottomBar.transform.position.z);	
 			
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint ((Vector2)new Vector2(Screen.width*0.5f, Screen.height));
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint (new Vector2(Screen.width*0.5f, Screen.height));
 			AdViewTop.transform.position = new Vector3 (AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 			
 			AdViewBottomPos = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * 0.5f, 0, 0));

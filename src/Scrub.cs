@@ -25,7 +25,7 @@ public class Scrub : MonoBehaviour
 
 			if(hit.collider.tag == "Touch"){
 				//最初に触れた座標と今触れている座標の差を算出
-				direction_pos = (Vector3)Input.mousePosition - start_pos;
+				direction_pos = Input.mousePosition - start_pos;
 				ScrubAction ();
 				
 			}

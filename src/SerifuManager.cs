@@ -105,10 +105,10 @@ public class SerifuManager : MonoBehaviour
 
 		if(!this.hint_mode)
 		{
-			// A next line with chara 0 ends the dialogue: close is shown instead of tap and the
+			// A next line whose chara is End ends the dialogue: close is shown instead of tap and the
 			// counter resets. Every dialogue needs such a terminator entry, or reading past the
 			// end throws.
-			if((int)data.param[text_cnt+1].chara == 0)
+			if(data.param[text_cnt+1].chara == SerifuSetting.Character.End)
 			{
 				// Invoked after the buttons were hidden above, so they reappear on a later frame.
 				Invoke("InvokeCloseShow",0.001f);
@@ -123,7 +123,7 @@ public class SerifuManager : MonoBehaviour
 
 		}else
 		{
-			if((int)data.param[hint_cnt+1].chara == 0)
+			if(data.param[hint_cnt+1].chara == SerifuSetting.Character.End)
 			{
 				Invoke("InvokeCloseShow",0.001f);
 				this.TextProcessing(hint_cnt);
@@ -177,8 +177,8 @@ public class SerifuManager : MonoBehaviour
 		{
 			hint_element.enabled = false;
 		}
-		// Position 0 is the left layout; the right layout swaps the anchor offsets.
-		if((int)data.param[num].pos == 0)
+		// The right layout swaps the left layout's anchor offsets.
+		if(data.param[num].pos == SerifuSetting.Position.Left)
 		{
 			stage_element.leftAnchor.absolute = -296;
 			stage_element.rightAnchor.absolute = 299;

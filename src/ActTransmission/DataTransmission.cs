@@ -25,7 +25,7 @@ namespace ActTransmission
 		/// </summary>
 		public static IEnumerator LogToServer(bool flag, PostData data)
 		{
-			string url = ServerExamination.BaseURL.TrimEnd('/') + "/log";
+			string url = ServerExamination.BaseURL + "/log";
 			WWWForm form = new WWWForm();
 			form.AddField(data.Key, data.Value);
 			WWW www = new WWW(url, form);
