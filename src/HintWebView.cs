@@ -106,12 +106,10 @@ public class HintWebView : MonoBehaviour
 						webviewobj.SetMargins (0, top, 0, 0);
 
 					} catch (Exception er) {
-						String val = PublicMethod.StringBuild ("HintWebView---->Init SetMargins Err!!\n", er.Message);
-						Debug.LogWarning (val);
+						Debug.LogWarning (PublicMethod.StringBuild ("HintWebView---->Init SetMargins Err!!\n", er.Message));
 					}
 				} catch (Exception er) {
-					String val = PublicMethod.StringBuild ("HintWebView---->Init LoadURLWithData Err!!\n", er.Message);
-					Debug.LogWarning (val);
+					Debug.LogWarning (PublicMethod.StringBuild ("HintWebView---->Init LoadURLWithData Err!!\n", er.Message));
 
 				}
 

@@ -242,8 +242,7 @@ public class SerifuManager : MonoBehaviour
 		}
 		catch(System.Exception er)
 		{
-			string elMassage = string.Format("指定したイベントがありません/n{0}",er.Message);
-			Debug.Log(elMassage);
+			Debug.Log(string.Format("指定したイベントがありません/n{0}",er.Message));
 		}
 		return eve;
 	}

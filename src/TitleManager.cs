@@ -16,8 +16,7 @@ public class TitleManager : MonoBehaviour
     void Start()
     {
         // The package view is loaded only when it reports it may be shown.
-        bool en = actpackage.EnableDisplay();
-        if (en)
+        if (actpackage.EnableDisplay())
         {
             actpackage.LoadUniWebView();
         }
