@@ -23,12 +23,12 @@ public class CharacterManager : MonoBehaviour {
 	public void CharaOn(string character,string position){
 		
 		//セリフ枠の表示
-		UIManager.Tool Set = GameManager.manager.ui.tool;
+		UIManager.Tool tool = GameManager.manager.ui.tool;
 				
 		if (character.Contains ("hint_")) {
 			GameManager.manager.ui.hint_frame.SetActive (true);
 		} else {
-			Set.serifu_frame.SetActive(true);
+			tool.serifu_frame.SetActive(true);
 		}
 		
 		CharaSelect(character,position);
@@ -45,8 +45,8 @@ public class CharacterManager : MonoBehaviour {
 	public void CharaOff(){
 		
 		//セリフ枠の表示
-		UIManager.Tool Set = GameManager.manager.ui.tool;
-		Set.serifu_frame.SetActive(false);
+		UIManager.Tool tool = GameManager.manager.ui.tool;
+		tool.serifu_frame.SetActive(false);
 
 	}
 	
@@ -74,19 +74,18 @@ public class CharacterManager : MonoBehaviour {
 			CharaSprtOff ("all" );
 		}
 		
-		// Frame 0 is used for woman, frame 1 for both villian and maid. The local maid hides the
-		// field, so this.maid means the character.
-		GameObject man = GameManager.manager.ui.tool.name_frame[0];
-		GameObject maid = GameManager.manager.ui.tool.name_frame[1];
+		// Frame 0 is used for woman, frame 1 for both villian and maid.
+		GameObject woman_frame = GameManager.manager.ui.tool.name_frame[0];
+		GameObject other_frame = GameManager.manager.ui.tool.name_frame[1];
 		
 		//UILabel For Woman
-		UILabel manlabel = GameManager.manager.ui.tool.name_label [0].GetComponent<UILabel> ();
+		UILabel woman_label = GameManager.manager.ui.tool.name_label [0].GetComponent<UILabel> ();
 		//UILabel For Villian
-		UILabel maidlabel = GameManager.manager.ui.tool.name_label [1].GetComponent<UILabel> ();
+		UILabel other_label = GameManager.manager.ui.tool.name_label [1].GetComponent<UILabel> ();
 
 		//誰かが話してる場合
-		man.SetActive(false);
-		maid.SetActive(false);
+		woman_frame.SetActive(false);
+		other_frame.SetActive(false);
 		
 
 		//セリフ出演者によっての名前表示
@@ -96,8 +95,8 @@ public class CharacterManager : MonoBehaviour {
 			if(PlayerPrefs.GetString("CharacterView","On") == "On"){
 				woman.chara_body.SetActive(true);
 			}
-			man.SetActive(true);
-			manlabel.text = woman.chara_name;
+			woman_frame.SetActive(true);
+			woman_label.text = woman.chara_name;
 			
 		}else 
 		if (chara_name.Contains("villian"))
@@ -108,8 +107,8 @@ public class CharacterManager : MonoBehaviour {
 			}
 			
 			
-			maid.SetActive(true);
-			maidlabel.text = villian.chara_name;
+			other_frame.SetActive(true);
+			other_label.text = villian.chara_name;
 		
 		}else 
 		
@@ -118,10 +117,10 @@ public class CharacterManager : MonoBehaviour {
 			
 		//縁談中のウエイトレス
 			if(PlayerPrefs.GetString("CharacterView","On") == "On"){
-				this.maid.chara_body.SetActive(true);
+				maid.chara_body.SetActive(true);
 			}
-			maid.SetActive(true);
-			maidlabel.text = this.maid.chara_name;
+			other_frame.SetActive(true);
+			other_label.text = maid.chara_name;
 				
 		}else {
 			

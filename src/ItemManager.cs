@@ -64,29 +64,29 @@ public class ItemManager : MonoBehaviour
 		}
 	}
 
-	private void ItemResize(UISprite item_sprt)
+	private void ItemResize(UISprite item_uisprt)
 	{
 		// Shrinking to 1 and MakePixelPerfect gives the sprite's native size, which sets which
 		// side is longer.
-		item_sprt.height = 1;
-		item_sprt.width = 1;
-		item_sprt.MakePixelPerfect();
-		float vec_y = item_sprt.localSize.y;
-		float vec_x = item_sprt.localSize.x;
+		item_uisprt.height = 1;
+		item_uisprt.width = 1;
+		item_uisprt.MakePixelPerfect();
+		float vec_y = item_uisprt.localSize.y;
+		float vec_x = item_uisprt.localSize.x;
 
 		// The longer side is scaled to 56 pixels with aspect kept, then freed so later size
 		// changes are not tied to it.
 		if(vec_y > vec_x)
 		{
-			item_sprt.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
-			item_sprt.height = 56;
-			item_sprt.keepAspectRatio = UIWidget.AspectRatioSource.Free;
+			item_uisprt.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
+			item_uisprt.height = 56;
+			item_uisprt.keepAspectRatio = UIWidget.AspectRatioSource.Free;
 		}
 		else
 		{
-			item_sprt.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
-			item_sprt.width = 56;
-			item_sprt.keepAspectRatio = UIWidget.AspectRatioSource.Free;
+			item_uisprt.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
+			item_uisprt.width = 56;
+			item_uisprt.keepAspectRatio = UIWidget.AspectRatioSource.Free;
 		}
 	}
 

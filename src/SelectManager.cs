@@ -38,13 +38,13 @@ public class SelectManager : MonoBehaviour
 
     public void PreStageSelect(GameObject obj)
     {
-        int stage_name;
+        int stage_num;
         // Button names must end in the stage number, e.g. "Btn_Select_7" gives 7; a name that
         // fails to parse yields 0.
-        int.TryParse(obj.name.Replace("Btn_Select_", string.Empty), out stage_name); // 入力値を変えるゲームオブジェクトの名前
+        int.TryParse(obj.name.Replace("Btn_Select_", string.Empty), out stage_num); // 入力値を変えるゲームオブジェクトの名前
 
         AudioController.Play("btn_imp");
-        StartCoroutine("StageSelect", stage_name);
+        StartCoroutine("StageSelect", stage_num);
     }
 
     private IEnumerator StageSelect(int stage_num)

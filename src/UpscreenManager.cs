@@ -51,7 +51,7 @@ public class UpscreenManager : MonoBehaviour {
      * アップスクリーンを表示する
      ****************************************************/
     public void Show(string UpScreenName, string Situation = "Upscreen") { 
-        UIManager.Tool      iu      = GameManager.manager.ui.tool;
+        UIManager.Tool      tool    = GameManager.manager.ui.tool;
         SerifuManager       serifu  = GameManager.manager.serifu;
 
         // On the first close-up, the lower banner gives way to the raised one (except on stage 0),
@@ -62,9 +62,9 @@ public class UpscreenManager : MonoBehaviour {
                 Singleton<AdManager>.Instance.BannerShow("下段バナーUP");
             }
 
-            iu.btn_close.SetActive(true);
-            iu.serifu_frame.SetActive(true);
-            iu.move.SetActive(false);
+            tool.btn_close.SetActive(true);
+            tool.serifu_frame.SetActive(true);
+            tool.move.SetActive(false);
         }
 
         // 表示数が最大数を超えていなければ
@@ -166,7 +166,7 @@ public class UpscreenManager : MonoBehaviour {
      * アップスクリーンを閉じる
      ****************************************************/
     public void Close() {
-        UIManager.Tool iu      = GameManager.manager.ui.tool;
+        UIManager.Tool tool    = GameManager.manager.ui.tool;
 
         // In hint mode, Close only hides the hint frame and its close button, and the close-up
         // stays as it is.
@@ -178,9 +178,9 @@ public class UpscreenManager : MonoBehaviour {
 
             MoveBtnShow();
 
-            iu.btn_close.SetActive(false);
-            iu.serifu_frame.SetActive(false);
-            iu.move.SetActive(true);
+            tool.btn_close.SetActive(false);
+            tool.serifu_frame.SetActive(false);
+            tool.move.SetActive(true);
 
             // アップエリアのオブジェクトを消す
             GimmicHide(prev_up);
@@ -246,7 +246,7 @@ public class UpscreenManager : MonoBehaviour {
      ****************************************************/
     void MoveBtnShow() {
         ScreenManager screen    = GameManager.manager.screen;
-        UIManager.Tool iu       = GameManager.manager.ui.tool;
+        UIManager.Tool tool     = GameManager.manager.ui.tool;
 
         
     }
