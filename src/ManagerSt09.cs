@@ -131,9 +131,9 @@ public class ManagerSt09 : GameManager {
 		// Buttons are named "Input_Btn_0N"; stripping the prefix leaves N (1-based), so
 		// "Input_Btn_03" drives wheel index 2. A name that fails to parse gives 0 and index -1.
 		if(Name.Contains("Input_Btn_0")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out input_table);
-			InputChange(input_table-1);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out num);
+			InputChange(num-1);
 		}
 	}
 

@@ -71,9 +71,9 @@ public class ManagerSt10 : GameManager {
 		// No "0" in this prefix, so "Input_Btn_12" maps to switch index 11; two-digit names work
 		// here.
 		if(Name.Contains("Input_Btn_")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_",string.Empty),out input_table);
-			InputChange(input_table-1);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_",string.Empty),out num);
+			InputChange(num-1);
 		}
 	}
 

@@ -127,9 +127,9 @@ public class ManagerSt11 : GameManager {
 		
 		// "Input_Btn_0N" maps to wheel index N-1, the same as in the other digit locks.
 		if(Name.Contains("Input_Btn_0")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out input_table);
-			InputChange(input_table-1);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out num);
+			InputChange(num-1);
 		}
 	}
 	

@@ -74,11 +74,11 @@ public class ManagerSt12 : GameManager {
 		}
 		
 		if(Name.Contains("Input_Btn_0")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out input_table);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out num);
 			// Here the button number is kept 1-based and appended to the entered sequence, so
 			// "Input_Btn_02" adds "2".
-			StartCoroutine (InputChange(input_table));
+			StartCoroutine (InputChange(num));
 		}
 	}
 	

@@ -61,9 +61,9 @@ public class ManagerSt14 : GameManager {
 		
 		// "Input_Btn_0N" drives wheel index N-1; a name that fails to parse gives index -1.
 		if(Name.Contains("Input_Btn_0")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out input_table);
-			InputChange(input_table-1);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out num);
+			InputChange(num-1);
 		}
 	}
 	

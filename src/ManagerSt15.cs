@@ -103,9 +103,9 @@ public class ManagerSt15 : GameManager {
 		}
 		
 		if(Name.Contains("Input_Btn_0")){
-			int input_table;
-			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out input_table);
-			InputChange(input_table-1);
+			int num;
+			int.TryParse(Name.Replace("Input_Btn_0",string.Empty),out num);
+			InputChange(num-1);
 		}
 	}
 	

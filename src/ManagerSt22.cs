@@ -173,11 +173,11 @@ public class ManagerSt22 : GameManager {
 				
     /* 燐寸彼岸花 --------------- */
     if (Name.Contains("Input_Btn_0")) {
-      // The suffix after "Input_Btn_0" picks the dial, so "Input_Btn_03" gives cnt 3 and index 2.
+      // The suffix after "Input_Btn_0" picks the dial, so "Input_Btn_03" gives num 3 and index 2.
       // Names must end in 1–4.
-      int cnt = 0;
-      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out cnt); 
-      InputChange(cnt - 1); 	
+      int num = 0;
+      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out num); 
+      InputChange(num - 1); 	
     }
   }
 

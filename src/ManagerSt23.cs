@@ -120,19 +120,19 @@ public class ManagerSt23 : GameManager {
       // Holding none leaves the slot empty.
       if (item.item_state.Contains ("Item1")) {
 	item.ItemDisable (1);
-	int cnt = 0;
-	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out cnt); 
-	InputChange (cnt - 1, 0); 	
+	int num = 0;
+	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out num); 
+	InputChange (num - 1, 0); 	
       } else if (item.item_state.Contains ("Item2")) {
 	item.ItemDisable (2);
-	int cnt = 0;
-	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out cnt); 
-	InputChange (cnt - 1, 1); 	
+	int num = 0;
+	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out num); 
+	InputChange (num - 1, 1); 	
       } else if (item.item_state.Contains ("Item3")) {
 	item.ItemDisable (3);
-	int cnt = 0;
-	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out cnt); 
-	InputChange (cnt - 1, 2); 	
+	int num = 0;
+	int.TryParse (Name.Replace ("Input_Coin_0", string.Empty), out num); 
+	InputChange (num - 1, 2); 	
       }
     }
 

@@ -134,16 +134,16 @@ public class ManagerSt24 : GameManager {
 
     /* 数字入力 --------------- */
     if (Name.Contains("Input_Btn_0")) {
-      int cnt = 0;
-      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out cnt); 
-      InputChange(cnt - 1); 	
+      int num = 0;
+      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out num); 
+      InputChange(num - 1); 	
     }
 
     /* クリスタル入力 --------------- */
     if (Name.Contains("St24_Rock_0")) {
-      int cnt = 0;
-      int.TryParse (Name.Replace ("St24_Rock_0", string.Empty), out cnt);
-      RockChange (cnt - 1);
+      int num = 0;
+      int.TryParse (Name.Replace ("St24_Rock_0", string.Empty), out num);
+      RockChange (num - 1);
     }
   }
 

@@ -212,9 +212,9 @@ public class ManagerSt25 : GameManager {
 
     /* 床数字入力 --------------- */
     if (Name.Contains("Input_Btn_0")) {
-      int cnt = 0;
-      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out cnt); 
-      InputChange(cnt - 1); 	
+      int num = 0;
+      int.TryParse(Name.Replace("Input_Btn_0", string.Empty), out num); 
+      InputChange(num - 1); 	
     }
   }
 
